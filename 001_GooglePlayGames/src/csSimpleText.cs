@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class csSimpleText : csMobileHelper {
+    public csMsText txt;
+
+    /// <summary>
+    /// Prefab must carry a csSimpleText with txt assigned.
+    /// </summary>
+    public static csSimpleText Create( Vector3 position, string strMsg ) {
+        GameObject g = (GameObject)Instantiate(Resources.Load("UI/pfSimpleText"), position, Quaternion.identity);
+        csSimpleText ll = g.GetComponent<csSimpleText>();
+        ll.txt.UpdateText(strMsg, 0,0);
+        return ll;
+    }
+}
