@@ -91,7 +91,7 @@ public class csSideInfo : csMobileHelper {
     /// Only the local player's own panel reacts to taps.
     /// </summary>
     public override bool OnClick(int idButton, System.Object param) {
-        if (csBoard.GetPlayerType(mPlayer.RID) != csBoard.PlayerType.Me) return false;
+        if (csBoard.GetPlayerType(mPlayer.RID) != csBoard.PLAYER_TYPE.LOCAL) return false;
 
         csBoard.theBoard.ShowEmotion(mPlayer.RID, idButton);
         return true;

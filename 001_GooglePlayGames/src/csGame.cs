@@ -197,7 +197,7 @@ public class csGame : csGameHelper
 		servers.Clear();
 		if (bLocal)
 		{
-			servers.Add(new Server("Local", "203.0.113.10"));
+			servers.Add(new Server("Local", LOCAL_SERVER));
 		}
 		else
 		{

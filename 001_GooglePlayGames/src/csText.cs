@@ -184,14 +184,18 @@ public class csText{
 		LOSE,
 		
 		/// <summary>
-		/// REGAME_OPPONENT_QUIT is the last member at index 164, so every table must hold at least
-		/// 165 strings.
+		/// OPT_MOVE_DBLCLICK is the last text at index 166, so every table must hold at least
+		/// 167 strings.
 		/// </summary>
 		REGAME_REQUESTED,			// 재경기 요청 도착
 		REGAME_DECLINED,			// 재경기 거절
 		REGAME_NOT_ENOUGH_STAR,		// 재경기 불능(상대 별부족)
 		REGAME_WAIT4RESPONSE,		// 재경기 응답 기다림
 		REGAME_OPPONENT_QUIT,		// 재경기 상대 종료
+		OPT_MOVE_DRAG,				// Drag
+		OPT_MOVE_DBLCLICK,			// Double tap
+		ENDING_ROUND1 = DLG_LC,		// the league texts DLG_LC..DLG_LC2
+		OPT_TYPEMATCHING_MOVE = OPT_AIONLY,	// texts of csMobileHelper.TypeMatching
 	}
 
 	/// <summary>

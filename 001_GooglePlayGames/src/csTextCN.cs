@@ -176,5 +176,7 @@ public class csTextCN{
 		"对方的星不够，不能做再比赛。",
 		"等着对方的回答。",
 		"对方的连接结束了。",
+		"拖动",		// OPT_MOVE_DRAG
+		"双击",		// OPT_MOVE_DBLCLICK
 	};
 }

@@ -177,5 +177,7 @@ public class csTextEN{
 		"The opponent doesn't have a star.",
 		"Waiting for response.",
 		"The opponent quits.",
+		"Drag",		// OPT_MOVE_DRAG
+		"Double Tap",		// OPT_MOVE_DBLCLICK
 	};
 }

@@ -178,5 +178,7 @@ public class csTextKO {
 		"상대의 별이 모자라 재경기를 할 수 없습니다.",
 		"상대의 응답을 기다리고 있습니다.",
 		"상대의 접속이 종료되었습니다.",
+		"드래그",		// OPT_MOVE_DRAG
+		"더블 탭",		// OPT_MOVE_DBLCLICK
 	};
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// The cities of csCity's tables.
+/// </summary>
+public enum CITY
+{
+	COUNT = 20,
+};

@@ -1,0 +1,15 @@
+// Stand-in for the Play Games plugin's invitation to a real-time room.
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	public class Invitation
+	{
+		public string InvitationId { get; private set; }
+		public Participant Inviter { get; private set; }
+
+		internal Invitation(string invitationId, Participant inviter)
+		{
+			InvitationId = invitationId;
+			Inviter = inviter;
+		}
+	}
+}
