@@ -72,9 +72,10 @@ public static class Commands
 		Camera cam = Camera.allCameras.OrderBy(c => c != Camera.main).FirstOrDefault(c => Hits(c, c.WorldToScreenPoint(pos)) == go.collider) ?? Camera.main;
 		Vector3 screen = cam.WorldToScreenPoint(pos);
 		Collider hit = Hits(cam, screen);
+		string s = string.Format("tap {0} at ({1:0}, {2:0}){3}\n", Path(go), screen.x, screen.y, hit && hit == go.collider ? string.Empty : " which touches " + (hit ? Path(hit.gameObject) : "nothing"));
 		Host.Tap(screen);
 		Wait(0.3f);
-		return string.Format("tap {0} at ({1:0}, {2:0}){3}\n", Path(go), screen.x, screen.y, hit == go.collider && hit ? string.Empty : " which touches " + (hit ? Path(hit.gameObject) : "nothing"));
+		return s;
 	}
 	static Collider Hits(Camera cam, Vector3 screen)
 	{

@@ -263,9 +263,9 @@ public static class Levels
 		MainCamera(new Vector3(0, 0, -10), Vector3.zero);
 		csCeremony cer = Obj("Ceremony").AddComponent<csCeremony>();
 		Transform t = cer.transform;
-		cer.Tail = Obj("Tail", t, typeof(ParticleSystem), typeof(AudioSource)).particleSystem;
-		cer.Bomb = Obj("Bomb", t, typeof(ParticleSystem), typeof(AudioSource)).particleSystem;
-		cer.Cracker = Obj("Cracker", t, typeof(ParticleSystem), typeof(AudioSource)).particleSystem;
+		cer.Tail = Obj("Tail", t, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+		cer.Bomb = Obj("Bomb", t, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+		cer.Cracker = Obj("Cracker", t, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
 		cer.title = Text("Title", t);
 		Place(cer.title.gameObject, 0, 3);
 		cer.info = Text("Info", t);
@@ -309,7 +309,7 @@ public static class Levels
 	static csRanker Ranker()
 	{
 		GameObject go = new GameObject("pfRanker");
-		Box(go, 0, 0).size = new Vector3(12, 0.8f, 0.2f);
+		go.AddComponent<BoxCollider>().size = new Vector3(12, 0.8f, 0.2f);
 		csRanker r = go.AddComponent<csRanker>();
 		Transform t = go.transform;
 		r.tRank = Text("Rank", t);

@@ -1,3 +1,5 @@
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,5 +18,89 @@ public class RuleTests
 		csLocale.setLocale(csLocale.Language.KO);
 		Assert.Equal(csTextKO.txt[(int)csText.Type.OK], csText.get(csText.Type.OK));
 		csLocale.setLocale(csLocale.Language.EN);
+	}
+
+	static csCard Card(csBoard board, int nType, int position, bool bFaceUp)
+	{
+		csCard c = new GameObject("Card").AddComponent<csCard>();
+		c.card = c.transform;
+		c.gameObject.AddComponent<MeshRenderer>();
+		c.SetType(nType);
+		c.position = position;
+		c.Flip(bFaceUp);
+		board.cards[position].Add(c);
+		return c;
+	}
+
+	[Fact]
+	public void MovesFollowRankAndPileRules()
+	{
+		Host.Reset();
+		csBoard board = new GameObject("Board").AddComponent<csBoard>();
+		Card(board, 20, 0, false);
+		Card(board, 3, 0, true);		// a 4 on a hidden card
+		Card(board, 16, 1, true);		// a 4 alone
+		Card(board, 30, 2, false);		// a hidden top
+		Card(board, 0, 10, true);		// an ace across
+		Card(board, 29, 11, true);		// a 4 across
+		Card(board, 4, 5, true);		// a 5 on the floor
+		Card(board, 25, 6, true);		// a king on the floor
+		csRuleSpeed rule = new csRuleSpeed(board);
+		rule.update();
+
+		Assert.True(rule.isValidMove(0, 5));	// 4 onto 5
+		Assert.True(rule.isValidMove(10, 6));	// ace onto king
+		Assert.False(rule.isValidMove(0, 6));
+		Assert.True(rule.isValidMove(0, 1));	// equal rank within a hand
+		Assert.False(rule.isValidMove(11, 0));	// equal rank across
+		Assert.True(rule.isValidMove(2, 2));	// a hidden top flips in place
+		Assert.False(rule.isValidMove(2, 5));
+		Assert.False(rule.isValidMove(0, 0));
+		Assert.True(rule.isValidMove(0, 3));	// off a pile onto an empty slot
+		Assert.False(rule.isValidMove(1, 3));	// the bottom card stays
+	}
+
+	[Fact]
+	public void SceneReadsItsArgumentsTextAndRows()
+	{
+		csTextFile f = new csTextFile("#1 5 6\nhello\n\\#hash\n# 7 8\nrow\n# 9\n#2 3\nlast\n");
+		Assert.True(f.readScene(2));
+		Assert.Equal(3, f.getIntArg(0));
+		Assert.Equal("last", f.readNextLine());
+		Assert.Null(f.readNextLine());
+		Assert.True(f.readScene(1));
+		Assert.Equal(6, f.getIntArg(1));
+		Assert.Equal(0, f.getIntArg(2));
+		Assert.Equal("hello", f.readNextLine());
+		Assert.Equal("#hash", f.readNextLine());
+		Assert.Null(f.readNextLine());
+		Assert.True(f.readNextScene());
+		Assert.Equal(8, f.getIntArg(1));
+		Assert.Equal("row", f.readWholeSceneText());
+		Assert.True(f.readNextScene());
+		Assert.Equal(9L, f.getLongArg(0));
+		Assert.False(f.readNextScene());	// the rows stop at scene 2
+		Assert.False(f.readScene(3));
+	}
+
+	[Fact]
+	public void VoiceReadsTheHeaderTheRecorderWrites()
+	{
+		Host.Reset();
+		Host.AddPrefab("UI/VoiceMessage", () => { GameObject go = new GameObject("VoiceMessage"); go.AddComponent<AudioSource>(); return go; });
+		AudioClip clip = AudioClip.Create("mic", 400, 1, 4000, false, false);
+		float[] data = new float[400];
+		for (int i = 0; i < data.Length; i++)
+			data[i] = 0.1f * Mathf.Sin(i * 0.3f);
+		clip.SetData(data, 0);
+		csVoiceRecord rec = new GameObject("Voice").AddComponent<csVoiceRecord>();
+		typeof(csVoiceRecord).GetField("m_clip", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rec, clip);
+		byte[] pcm = (byte[])typeof(csVoiceRecord).GetMethod("GetDoubleDensity", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rec, null);
+
+		AudioClip heard = csVoice.Create(pcm).audio.clip;
+		Assert.Equal(1, heard.channels);
+		Assert.Equal(4000, heard.frequency);
+		Assert.Equal(400, heard.samples);
+		Assert.True(csVoice.Create(new byte[7]) == null);
 	}
 }

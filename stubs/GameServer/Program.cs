@@ -8,10 +8,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-static class Program
+public static class Program
 {
 	public static readonly object		sync = new object();	// guards every table and link
-	public static readonly List<Link>	links = new List<Link>();
+	internal static readonly List<Link>	links = new List<Link>();
 
 	static void Main( string[] args )
 	{
@@ -21,6 +21,19 @@ static class Program
 		Console.WriteLine("game server on 127.0.0.1:" + nPort);
 		Console.CancelKeyPress += (s, e) => Down(0);
 		new Thread(Commands) { IsBackground = true }.Start();
+		Accept(listener);
+	}
+	// the server inside another program (the tests): listens on 127.0.0.1:nPort (0: a free one) from a
+	// background thread; returns the port
+	public static int Start( int nPort )
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, nPort);
+		listener.Start();
+		new Thread(() => Accept(listener)) { IsBackground = true }.Start();
+		return ((IPEndPoint)listener.LocalEndpoint).Port;
+	}
+	static void Accept( TcpListener listener )
+	{
 		while (true)
 		{
 			Link c = new Link(listener.AcceptTcpClient());
