@@ -5,8 +5,8 @@ using System.Threading;
 using UnityEngine;
 
 /// <summary>
-/// The host's typed commands, one per line: tap NAME, drag FROM TO, type TEXT, wait SECONDS, look,
-/// parts, quit. Touches go through the game's own raycasts; look prints what the screen would show.
+/// The host's typed commands, one per line: tap NAME (or tap N: the top card of board position N),
+/// drag FROM TO, type TEXT, wait SECONDS, look, parts, quit. Touches go through the game's own raycasts; look prints what the screen would show.
 /// </summary>
 public static class Commands
 {
@@ -48,7 +48,7 @@ public static class Commands
 			Application.Quit();
 			return string.Empty;
 		}
-		return "commands: tap NAME, drag FROM TO, type TEXT, wait SECONDS, look, parts, quit\n";
+		return "commands: tap NAME (or board position), drag FROM TO, type TEXT, wait SECONDS, look, parts, quit\n";
 	}
 
 	// frames for that long (at least one)
@@ -62,10 +62,14 @@ public static class Commands
 		}
 	}
 
-	// a touch at the object's collider as the main camera shows it (or the camera that shows it in front)
+	// a touch at the object's collider as the main camera shows it (or the camera that shows it in
+	// front); on the board a number names the top card of that position
 	static string Tap(string strName)
 	{
+		int n;
 		GameObject go = Find(strName);
+		if (csBoard.theBoard && int.TryParse(strName, out n) && n >= 0 && n < csBoard.theBoard.cards.Length && csBoard.theBoard.GetCardOnTop(n))
+			go = csBoard.theBoard.GetCardOnTop(n).gameObject;
 		if (go == null)
 			return "tap: no " + strName + "\n";
 		Vector3 pos = go.collider ? go.collider.bounds.center : go.transform.position;
@@ -112,7 +116,8 @@ public static class Commands
 		csDialog[] dialogs = all.Select(go => go.GetComponent<csDialog>()).Where(d => d).ToArray();
 		foreach (GameObject go in all.Where(go => !InDialog(go, dialogs)))
 			AppendText(sb, "  ", go);
-		string[] buttons = all.Where(go => IsButton(go) && !InDialog(go, dialogs)).Select(go => go.name).ToArray();
+		GameObject[] found = all.Where(go => IsButton(go) && !InDialog(go, dialogs)).ToArray();
+		string[] buttons = found.Select(go => found.Count(o => o.name == go.name) > 1 ? Path(go) : go.name).ToArray();
 		if (buttons.Length > 0)
 			sb.AppendLine("  buttons: " + string.Join(", ", buttons));
 		foreach (csDialog dlg in dialogs)

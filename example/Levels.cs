@@ -72,7 +72,10 @@ public static class Levels
 		GameObject earth = Obj("Earth", scene.transform, typeof(MeshRenderer), typeof(Rigidbody));
 		earth.transform.localPosition = new Vector3(0, 0, 20);
 		earth.transform.localScale = Vector3.one * 0.75f;
-		earth.AddComponent<csEarth>().Sun = Obj("Sun", scene.transform, typeof(Light)).transform;
+		csEarth globe = earth.AddComponent<csEarth>();
+		globe.Sun = Obj("Sun", scene.transform, typeof(Light)).transform;
+		globe.SpaceView = Obj("SpaceView", scene.transform, typeof(Camera)).camera;
+		globe.SpaceView.transform.position = new Vector3(0, -500, 0);	// the stars behind, away from the menu
 
 		GameObject ui = Obj("_UI");
 		Anim(ui, "Main_Clear", "InApps");

@@ -1,0 +1,26 @@
+extern alias server;
+using System.Net.Sockets;
+
+// The server stand-in in this process on 17470, the port csGame dials; started once for the whole run.
+public static class ServerFixture
+{
+	static bool bStarted;
+
+	// starts it on the first call (if a server already listens there, that one serves)
+	public static void Start()
+	{
+		lock (typeof(ServerFixture))
+		{
+			if (bStarted)
+				return;
+			bStarted = true;
+			try
+			{
+				server::Program.Start(17470);
+			}
+			catch (SocketException)
+			{
+			}
+		}
+	}
+}
