@@ -142,7 +142,8 @@ public static class Commands
 		else if (strIndent.EndsWith("button "))
 			sb.AppendLine(strIndent + Path(go));
 	}
-	// the piles: hands 0-4 and 10-14, floor 5 and 6, decks 7 and 8; a face down top card is not shown
+	// the piles: hands 0-4 and 10-14, floor 5 and 6, decks 7 and 8; a face down top card is not shown;
+	// (help) a help mark on the top card, (hand) a hand on the deck; then the camera and the motions
 	static void LookBoard(StringBuilder sb, csBoard board)
 	{
 		sb.AppendLine("  board (position: cards, top):");
@@ -153,10 +154,19 @@ public static class Commands
 			foreach (int i in row)
 			{
 				csCard top = board.GetCardOnTop(i);
-				sb.AppendFormat(" {0}: {1} {2}{3} |", i, board.cards[i].Count, !top ? "-" : top.IsFaceUp() ? csRuleSpeed.GetTypeName(top.nType) : "##", board.IsMyHand(i, true) && i != 5 && i != 6 && i != 7 && i != 8 ? " (mine)" : string.Empty);
+				sb.AppendFormat(" {0}: {1} {2}{3}{4}{5} |", i, board.cards[i].Count, !top ? "-" : top.IsFaceUp() ? csRuleSpeed.GetTypeName(top.nType) : "##", board.IsMyHand(i, true) && i != 5 && i != 6 && i != 7 && i != 8 ? " (mine)" : string.Empty,
+					top && (top.focusFlip.activeSelf || top.focusLine.activeSelf) ? " (help)" : string.Empty,
+					(i == 7 || i == 8) && (i == 7 ^ board.bUpsideDown ? board.myHand : board.yourHand).activeSelf ? " (hand)" : string.Empty);
 			}
 			sb.AppendLine();
 		}
+		csCamera view = Camera.main ? Camera.main.GetComponent<csCamera>() : null;
+		SmoothFollowAlign follow = view ? view.GetComponent<SmoothFollowAlign>() : null;
+		if (view)
+			sb.AppendFormat("  camera: {0} view, follow {1}\n", view.bTopView ? "top" : "side", follow && follow.enabled ? "on" : "off");
+		string[] moving = Host.Objects.Where(go => go.activeInHierarchy && go.GetComponent<csSimpleMotion>() && go.GetComponent<csSimpleMotion>().bOn).Select(Path).ToArray();
+		if (moving.Length > 0)
+			sb.AppendLine("  in motion: " + string.Join(", ", moving));
 	}
 	static bool IsButton(GameObject go)
 	{

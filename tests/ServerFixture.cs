@@ -1,12 +1,11 @@
 extern alias server;
-using System.Net.Sockets;
 
 // The server stand-in in this process on 17470, the port csGame dials; started once for the whole run.
 public static class ServerFixture
 {
 	static bool bStarted;
 
-	// starts it on the first call (if a server already listens there, that one serves)
+	// starts it on the first call
 	public static void Start()
 	{
 		lock (typeof(ServerFixture))
@@ -14,13 +13,7 @@ public static class ServerFixture
 			if (bStarted)
 				return;
 			bStarted = true;
-			try
-			{
-				server::Program.Start(17470);
-			}
-			catch (SocketException)
-			{
-			}
+			server::Program.Start(17470);
 		}
 	}
 }

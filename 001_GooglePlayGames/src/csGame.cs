@@ -1949,7 +1949,8 @@ public class csGame : csGameHelper
 
 	public void UpdateName()
 	{
-		net.ReqURL("INFO_Update.asp?Type=" + (int)INFO_UPDATE.NAME + "&Param=" + csTextFile.StringToBase64URLSafe(my.Name), OnNetwork_AckURL, true);
+		if (net != null)
+			net.ReqURL("INFO_Update.asp?Type=" + (int)INFO_UPDATE.NAME + "&Param=" + csTextFile.StringToBase64URLSafe(my.Name), OnNetwork_AckURL, true);
 	}
 	public void UpdateTurn()
 	{

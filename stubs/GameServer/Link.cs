@@ -21,6 +21,7 @@ class Link
 	const byte	BINARY = 2;					// ContentsType.Binary
 	const byte	REQ_CONFIRM_MOVE = 2;		// the board's MSG_TYPE.ReqConfirmMove, first byte of a notice
 	const byte	CONFIRMED_MOVE = 3;
+	const byte	CANCEL_MOVE = 4, SHUFFLE = 6, REDECK = 7;
 	const int	MATCH_ROOM = 1;
 
 	TcpClient		client;
@@ -30,6 +31,7 @@ class Link
 	public string	strLocale = string.Empty;
 	int[]			cond = null;			// MinRP, MaxRP, MinLC, MaxLC, invited (-RID) while looking for a match
 	Link			partner = null;			// the other player of my game
+	HashSet<int>	claimed = null;			// my game's floor tops taken by a move since the deal: pile << 8 | linked card
 
 	public Link( TcpClient c )
 	{
@@ -140,10 +142,20 @@ class Link
 				if (idFrom == 0 && me != null)
 					idFrom = me.RID;
 				Link to = idTo == 0 ? partner : Program.links.Find(l => l.me != null && l.me.RID == idTo);
+				if (type == BINARY && data.Length > 0 && (data[0] == SHUFFLE || data[0] == REDECK) && claimed != null)
+					claimed.Clear();
 				if (type == BINARY && data.Length > 0 && data[0] == REQ_CONFIRM_MOVE)
 				{
+					// a move onto a floor top that another move took first goes back to its sender alone
+					int nTo = BitConverter.ToUInt16(data, 5);
 					byte[] ok = (byte[])data.Clone();
 					ok[0] = CONFIRMED_MOVE;
+					if ((nTo == 5 || nTo == 6) && claimed != null && !claimed.Add(nTo << 8 | data[2]))
+					{
+						ok[0] = CANCEL_MOVE;
+						ok[2] = 0;		// the card alone
+						to = null;
+					}
 					Talk(this, idFrom, type, ok);
 				}
 				else if (bToSender)
@@ -185,6 +197,7 @@ class Link
 		cond = o.cond = null;
 		partner = o;
 		o.partner = this;
+		claimed = o.claimed = new HashSet<int>();
 		// the lower rating plays Cho
 		Pages.Player p1 = o.me.RP <= me.RP ? o.me : me;
 		Pages.Player p2 = p1 == me ? o.me : me;

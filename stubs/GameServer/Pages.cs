@@ -149,9 +149,18 @@ static class Pages
 		return true;
 	}
 
-	// ---- ACC_LogIn: UDID gets a record on first login; RE=2 resets the record
+	// ---- ACC_LogIn: UDID gets a record on first login; RE=2 resets the record; a version VN older
+	// than the server serves is told to update (777) or quit (-1)
 	static void LogIn( Link c, Dictionary<string, string> a, Text t )
 	{
+		Version ver;
+		if (a.ContainsKey("VN") && Version.TryParse(a["VN"], out ver) && ver < Program.verMin)
+		{
+			t.Scene(1, ERROR).Line("This version of the game is no longer served.");
+			t.Scene(10).Line("Please update it to version " + Program.verMin + ".");
+			t.Scene(11, 777, -1).Line("Update/Quit");
+			return;
+		}
 		string udid = a.ContainsKey("UDID") ? a["UDID"] : string.Empty;
 		Player p = players.Values.FirstOrDefault(x => x.RID >= FIRST_RID && x.UDID == udid);
 		bool bNew = p == null;

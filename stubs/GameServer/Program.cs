@@ -1,6 +1,7 @@
 // Stand-in for the game's server: listens on 127.0.0.1 (port 17470, or the first argument) and speaks
 // the framing of the game's csNetwork: pages answered from an in-memory player table, rooms, matchmaking,
-// talk between the two players of a game, pings. Typing "down N" announces a shutdown in N seconds.
+// talk between the two players of a game, pings. Typing "down N" announces a shutdown in N seconds;
+// "version V" refuses the log-in of a game older than version V (as a server does after an update).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +13,7 @@ public static class Program
 {
 	public static readonly object		sync = new object();	// guards every table and link
 	internal static readonly List<Link>	links = new List<Link>();
+	public static Version				verMin = new Version(0, 0);	// the oldest game version served
 
 	static void Main( string[] args )
 	{
@@ -50,6 +52,8 @@ public static class Program
 			string[] w = s.Trim().Split(' ');
 			if (w.Length == 2 && w[0] == "down")
 				Down(int.Parse(w[1]));
+			if (w.Length == 2 && w[0] == "version")
+				verMin = new Version(w[1]);
 		}
 	}
 	// the system notice of a shutdown in nSeconds; at 0 the server stops

@@ -137,6 +137,8 @@ namespace UnityEngine
 			objects.Clear();
 			levels.Clear();
 			resources.Clear();
+			foreach (GameObject go in prefabs.Keys)
+				go.bDestroyed = true;	// so that a static that cached a template loads the new one
 			prefabs.Clear();
 			destroys.Clear();
 			pendingAwake.Clear();
