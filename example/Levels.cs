@@ -196,7 +196,7 @@ public static class Levels
 		Button(Flat("View", null, 12, 5, 2, 1), 0, view);
 
 		MsgLog(null, -12, 0, 0);
-		csVoiceRecord voice = Obj("VoiceRecord").AddComponent<csVoiceRecord>();
+		csVoiceRecord voice = Obj("VoiceRecord", null, typeof(AudioSource)).AddComponent<csVoiceRecord>();
 		voice.mDisplay = Button(Flat("Mic", voice.transform, 12, -5, 1, 1), 0, voice).gameObject;
 		Obj("cube", voice.mDisplay.transform, typeof(MeshRenderer));
 	}

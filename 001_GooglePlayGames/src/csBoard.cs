@@ -1836,7 +1836,7 @@ public class csBoard : csMobileHelper
 				ai.doAI( GetCol(false), delegate( Vector3 v){
 					float difTime = tAIMove + ai.NextMoveCost();
 					tAIMove = float.MaxValue;
-					if( difTime > 0)
+					if( difTime > 0 && difTime < float.MaxValue)	// paused while thinking (float.MaxValue): no endless sleep
 						System.Threading.Thread.Sleep((int) (difTime * 1000));
 	                csGame.theGame.RunOnUIThread( delegate{
 					

@@ -2147,7 +2147,7 @@ public class csGame : csGameHelper
 			var selected = order.ElementAt((int)(System.Math.Abs(UnityEngine.Random.insideUnitCircle.x * UnityEngine.Random.insideUnitCircle.y * order.Count())));
 			p2.RID = selected.Key;
 			p2.RP = selected.Value;
-			if (my.RP < p2.RP)
+			if (my.RP <= p2.RP)
 			{
 				RequestMatchRecord(my.RID, p2.RID);
 			}

@@ -99,7 +99,7 @@ public class csVoiceRecord : csMobileHelper
 		// The recording is stopped before its data is read or sent.
 		if (m_clip!=null) Microphone.End(m_micSelected);
 		
-		if( csGame.net.isConnected() )
+		if( csGame.net != null && csGame.net.isConnected() )
 		{
 			Byte[]	pcm;
 			

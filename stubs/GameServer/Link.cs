@@ -54,6 +54,9 @@ class Link
 		catch (IOException)
 		{
 		}
+		catch (ObjectDisposedException)		// closed by a failed Send
+		{
+		}
 		catch (Exception e)
 		{
 			Console.WriteLine("link error: " + e);
