@@ -130,6 +130,9 @@ public static class Commands
 			sb.AppendLine("  keyboard open");
 		if (csGame.theGame && csGame.theGame.IsWaiting())
 			sb.AppendLine("  waiting");
+		// what sounds (a voice message)
+		foreach (AudioSource a in all.Select(go => go.GetComponent<AudioSource>()).Where(a => a && a.clip && a.isPlaying))
+			sb.AppendFormat("  playing {0}: {1}\n", Path(a.gameObject), a.clip.name);
 		if (csBoard.theBoard)
 			LookBoard(sb, csBoard.theBoard);
 		return sb.ToString();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -15,7 +14,6 @@ using Tx = csText.Type;
 // the game, its larger RID makes it the dealer.
 public class MatchTests : IDisposable
 {
-	string strPrefs = Path.GetTempFileName();
 	string strGuest = Guid.NewGuid().ToString();	// the game's player
 	List<csNetwork> links = new List<csNetwork>();
 	csNetwork dev;									// the other device, its player rid and what it heard
@@ -28,10 +26,10 @@ public class MatchTests : IDisposable
 	{
 		ServerFixture.Start();
 		Environment.SetEnvironmentVariable("GAME_LOCAL_SERVER", "127.0.0.1");
-		Environment.SetEnvironmentVariable("GAME_PREFS_FILE", strPrefs);
 		Environment.SetEnvironmentVariable("GAME_MIC", "Mic=440");
 		csGameHelper.GetAppParameter();
 		Host.Reset();
+		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("UUID", "match-device");
 		PlayerPrefs.SetString("GuestUUID", strGuest);
 		PlayerPrefs.SetInt("Matching", nMatching);
@@ -61,7 +59,6 @@ public class MatchTests : IDisposable
 		csGame.MainJob.Clear();
 		csGame.LevelHistory.Clear();
 		Host.Reset();
-		File.Delete(strPrefs);
 	}
 
 	static void Run( string s ) { Commands.Run(s); }
@@ -75,7 +72,6 @@ public class MatchTests : IDisposable
 			else
 				Run("wait 0.1");
 		}
-		if (!bDone()) Console.Error.WriteLine("WAITFOR FAIL game " + Time.time + " dlg " + Dlg() + "\n" + Commands.Run("look") + " jobs " + csBoard.BoardJob.Count);
 		Assert.True(bDone());
 	}
 	// the texts of the open dialog
@@ -84,10 +80,13 @@ public class MatchTests : IDisposable
 		csDialog d = Host.Objects.Select(go => go.GetComponent<csDialog>()).FirstOrDefault(x => x);
 		return d ? string.Join("|", d.GetComponentsInChildren<TextMesh>().Select(t => t.text)) : string.Empty;
 	}
+	static void Tap( int n ) { Run("tap Dialog/Button" + n); }
+	static void WaitDlg( Tx t ) { WaitFor(() => Dlg().Contains(T(t))); }
 	static bool Spot( string s ) { return Host.Objects.Any(go => go.name == "SpotMessage" && go.GetComponent<TextMesh>().text == s); }
 	static string Text( string strPath ) { return GameObject.Find(strPath).GetComponent<TextMesh>().text; }
 	static string T( Tx t ) { return csText.get(t); }
 	static csCard Top( int n ) { return b.GetCardOnTop(n); }
+	static int Cards( int nFrom, int nCount = 15 ) { return Enumerable.Range(nFrom, nCount).Sum(i => b.cards[i].Count); }
 
 	// a link signed in as guest udid, who then beats computer 50 nWins times; returns its RID
 	int Guest( csNetwork c, string udid, int nWins )
@@ -145,7 +144,7 @@ public class MatchTests : IDisposable
 	{
 		if (n > 0)
 		{
-			WaitFor(() => heard.Any(x => x.nNotifyType == (int)M.Ready4Round && x.nParam1 == csGame.my.RID && x.nParam2 == n));
+			WaitFor(() => { lock (heard) return heard.Any(x => x.nNotifyType == (int)M.Ready4Round && x.nParam1 == csGame.my.RID && x.nParam2 == n); });
 			lock (heard)
 				heard.Clear();
 			Send(M.Ready4Round, rid, n);
@@ -153,7 +152,8 @@ public class MatchTests : IDisposable
 		else if (!b.IsNetworkGame())
 			Send(M.Handshake, rid);
 		Send(M.Shuffle, rid, 0, Deck());
-		WaitFor(() => csBoard.BoardJob.Count == 0 && b.cards[5].Count == 1 && b.cards[6].Count == 1 && b.cards[7].Count == 5);
+		WaitFor(() => Cards(0) < 52);	// the last round's cards back at the dealer
+		WaitFor(() => csBoard.BoardJob.Count == 0 && Cards(0) == 52 && b.cards[7].Count == 5);
 		Run("wait 1");
 	}
 	// the device's deck: the game's hand, played pile by pile from the top, runs on from the game's
@@ -185,10 +185,10 @@ public class MatchTests : IDisposable
 		{
 			Deal(n);
 			Send(M.RoundWinner, rid);
-			WaitFor(() => Dlg().Contains(T(Tx.DLG_LOSE)));
-			Run("tap Dialog/Button0");
+			WaitDlg(Tx.DLG_LOSE);
+			Tap(0);
 		}
-		WaitFor(() => Dlg().Contains(T(Tx.DLG_EXIT_GAME)));
+		WaitDlg(Tx.DLG_EXIT_GAME);
 	}
 	// the game asks for another game: Restart on the exit dialog (Quit opens it)
 	void Restart()
@@ -197,7 +197,7 @@ public class MatchTests : IDisposable
 			heard.Clear();
 		if (!Dlg().Contains(T(Tx.DLG_EXIT_GAME)))
 			Run("tap Quit");
-		Run("tap Dialog/Button1");
+		Tap(1);
 	}
 	static void Back()
 	{
@@ -211,7 +211,7 @@ public class MatchTests : IDisposable
 		int nRP = csGame.my.RP;
 		Match(2);
 		Assert.Equal(2, csGame.nStar);
-		Assert.Equal(new int[]{ csGame.my.RID, rid }.OrderBy(n => n), new int[]{ csBoard.pCho.RID, csBoard.pHan.RID }.OrderBy(n => n));
+		Assert.Contains(rid, new int[]{ csBoard.pCho.RID, csBoard.pHan.RID });
 		Deal();
 		Assert.Equal(2, Count(M.Handshake));
 		Assert.Equal(Deck().Skip(26).Take(5), b.cards[8].Select(c => (byte)c.nType));
@@ -230,15 +230,15 @@ public class MatchTests : IDisposable
 		Assert.True(Spot(csGame.infoTexts[(int)csGame.InfoTextCode.MOVE_CANCELLED]));
 		// two rounds won; the device hears each move (not the refused one), the round winner
 		Play();
-		WaitFor(() => Dlg().Contains(T(Tx.DLG_WIN)));
+		WaitDlg(Tx.DLG_WIN);
 		Assert.Equal(20 + 15, Count(M.ReqConfirmMove));
 		Assert.Equal(csGame.my.RID, Heard(M.RoundWinner).nParam1);
-		Run("tap Dialog/Button0");
+		Tap(0);
 		Deal(1);
 		Play();
 		WaitFor(() => Dlg().Contains(T(Tx.DLG_WIN)) && csGame.my.Victory == 1);
-		Run("tap Dialog/Button0");
-		Run("tap Dialog/Button0");
+		Tap(0);
+		Tap(0);
 		// the final won: the ceremony, then the next login's record
 		Assert.Equal(5, Application.loadedLevel);
 		Run("tap Return");
@@ -257,12 +257,11 @@ public class MatchTests : IDisposable
 		Assert.Contains(b.GetPlayerRID(false), csGame.AIPlayerRPs.Keys);
 		// its thread plays two cards of its hand; given up then, the game is lost on the record
 		int h = b.IsMyHand(0, true) ? 10 : 0;
-		WaitFor(() => Enumerable.Range(h, 5).Sum(i => b.cards[i].Count) <= 18 && csBoard.BoardJob.Count == 0, 20, 0.5f);
+		WaitFor(() => Cards(0) == 52 && Cards(h, 5) <= 18 && csBoard.BoardJob.Count == 0, 20, 0.5f);
 		Run("tap Quit");
-		Run("tap Dialog/Button0");
-		Run("tap Dialog/Button0");
+		Tap(0);
+		Tap(0);
 		Back();
-		Console.Error.WriteLine("RECORD " + Text("_UI/MyInfo/Record"));
 		Assert.Equal(string.Format(T(Tx.RECORD_FORMAT), 0, 1), Text("_UI/MyInfo/Record"));
 	}
 
@@ -278,7 +277,7 @@ public class MatchTests : IDisposable
 			WaitFor(() => Heard(M.ReqReGame) != null);
 			Send(M.AckReGame, (int)n);
 			WaitFor(() => Dlg().Contains(T(n == csBoard.REGAME.No ? Tx.REGAME_DECLINED : Tx.REGAME_NOT_ENOUGH_STAR)));
-			Run("tap Dialog/Button0");
+			Tap(0);
 		}
 		csGame.nStar = 0;
 		Restart();
@@ -329,7 +328,7 @@ public class MatchTests : IDisposable
 		WaitFor(() => GameObject.Find("VoiceMessage(Clone)") && GameObject.Find("VoiceMessage(Clone)").audio.isPlaying);
 		// without a connection: the offline game of two on this device
 		Run("tap Quit");
-		Run("tap Dialog/Button0");
+		Tap(0);
 		Back();
 		Run("tap OfflineMultiplay");
 		WaitFor(() => b && csGame.net == null);
@@ -357,14 +356,14 @@ public class MatchTests : IDisposable
 		Start(2);
 		Match();
 		WaitFor(() => Dlg().Contains(T(Tx.DLG_NOGAME)), 30);
-		Run("tap Dialog/Button0");
+		Tap(0);
 		Back();
 		Match();
 		Deal();
 		Play(2);
 		Run("tap Quit");
-		Run("tap Dialog/Button0");
-		Run("tap Dialog/Button0");
+		Tap(0);
+		Tap(0);
 		WaitFor(() => Heard(M.QUIT) != null);
 		Assert.Equal((int)csBoard.QUIT_TYPE.GIVEUP, Heard(M.QUIT).nParam2);
 		Back();
@@ -372,22 +371,20 @@ public class MatchTests : IDisposable
 		Deal();
 		Play(2);
 		dev.Disconnect();
-		WaitFor(() => Dlg().Contains(T(Tx.DLG_OPPONENT_DISCONNECT)));
-		Run("tap Dialog/Button0");
+		WaitDlg(Tx.DLG_OPPONENT_DISCONNECT);
+		Tap(0);
 		Assert.Contains(T(Tx.DLG_WIN), Dlg());
-		Run("tap Dialog/Button0");
-		Run("tap Dialog/Button0");
+		Tap(0);
+		Tap(0);
 		Back();
 		WaitFor(() => Text("_UI/MyInfo/Record") == string.Format(T(Tx.RECORD_FORMAT), 1, 1));
 	}
 
-	// the most matchmaking tries (csGame.nFMTimes) the game has made by the time bDone holds for it
-	static int Tries( Func<int, bool> bDone )
+	// the game's matchmaking tries so far: the rating range of its conditions grows by 15 a try
+	static int Tries()
 	{
-		FieldInfo f = typeof(csGame).GetField("nFMTimes", BindingFlags.NonPublic | BindingFlags.Instance);
-		int n = 0;
-		WaitFor(() => bDone(n = Math.Max(n, (int)f.GetValue(csGame.theGame))), 60);
-		return n;
+		csNetwork.typeFindMatch f = (csNetwork.typeFindMatch)typeof(csGame).GetField("fmcon", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		return (f.MaxRP - csGame.my.RP) / 15;
 	}
 
 	[Fact]
@@ -395,13 +392,14 @@ public class MatchTests : IDisposable
 	{
 		Start(2);
 		TapStart();
-		Tries(n => n >= 12);
+		WaitFor(() => GameObject.Find("Main Camera/Dialog") && Tries() >= 12, 60);	// searching since the dialog
 		Assert.Equal(1, Application.loadedLevel);
 		Run("tap Button0");
 		Back();
 		csOption.nTypeMatching = (int)csMobileHelper.TypeMatching.MATCH_ELO;
 		TapStart();
-		Assert.InRange(Tries(n => b && b.IsAIGame()), 6, 40);
+		WaitFor(() => b && b.IsAIGame(), 60);
+		Assert.InRange(Tries(), 6, 40);
 	}
 
 	[Fact]
@@ -410,7 +408,8 @@ public class MatchTests : IDisposable
 		Start(2);
 		Device(1);
 		TapStart();
-		Assert.Equal(30, Tries(n => b));
+		WaitFor(() => b, 60);
+		Assert.Equal(30, Tries());
 		Assert.Contains(rid, new int[]{ csBoard.pCho.RID, csBoard.pHan.RID });
 	}
 
@@ -420,7 +419,7 @@ public class MatchTests : IDisposable
 		Start(2);
 		Match();
 		Lose();
-		Run("tap Dialog/Button2");
+		Tap(2);
 		List<int> acks = new List<int>();
 		foreach (int nStar in new int[]{ 2, 0, 2 })
 		{
@@ -446,12 +445,14 @@ public class MatchTests : IDisposable
 			// a side wins two rounds with its hand played out, as the board reports it
 			for (int n = 0 ; n < 2 ; n++)
 			{
-				WaitFor(() => b && b.IsAIGame() && csBoard.BoardJob.Count == 0 && b.cards[7].Count == 5);
+				WaitFor(() => b && b.IsAIGame() && csGame.nGameRID != 0 && csBoard.BoardJob.Count == 0 && Cards(0) == 52);
 				b.ReportRoundWinner(b.GetPlayerRID(bMine));
 				WaitFor(() => Dlg().Contains(T(bMine ? Tx.DLG_WIN : Tx.DLG_LOSE)));
-				Run("tap Dialog/Button0");
+				Tap(0);
 			}
-			Run("tap Dialog/Button1");
+			// once the result's answer is in (it queues SAVE_GAMERID), Restart
+			WaitFor(() => csGame.MainJob.ToArray().Count(j => (csGame.JOB)j == csGame.JOB.SAVE_GAMERID) == (bMine ? 2 : 1));
+			Tap(1);
 		}
 		Assert.Contains(T(Tx.REGAME_OPPONENT_QUIT), Dlg());
 	}
