@@ -65,14 +65,7 @@ public class MatchTests : IDisposable
 	// frames (of 1/30 s, or of dt) until bDone, for up to nSeconds
 	static void WaitFor( Func<bool> bDone, int nSeconds = 20, float dt = 0 )
 	{
-		for (DateTime tEnd = DateTime.Now.AddSeconds(nSeconds) ; !bDone() && DateTime.Now < tEnd ; Thread.Sleep(1))
-		{
-			if (dt > 0)
-				Host.Frame(dt);
-			else
-				Run("wait 0.1");
-		}
-		Assert.True(bDone());
+		ServerFixture.Until(bDone, nSeconds, () => { if (dt > 0) Host.Frame(dt); else Run("wait 0.1"); });
 	}
 	// the texts of the open dialog
 	static string Dlg()

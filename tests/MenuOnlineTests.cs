@@ -1,6 +1,5 @@
 extern alias server;
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -53,13 +52,7 @@ public class MenuOnlineTests : IDisposable
 	// frames for up to 10 s while the network works
 	static void WaitFor( Func<bool> bDone )
 	{
-		Stopwatch sw = Stopwatch.StartNew();
-		while (!bDone() && sw.ElapsedMilliseconds < 10000)
-		{
-			Commands.Wait(0.1f);
-			Thread.Sleep(10);
-		}
-		Assert.True(bDone());
+		ServerFixture.Until(bDone, 10, () => Commands.Wait(0.1f));
 	}
 	static string Text( string strPath )
 	{

@@ -1,6 +1,5 @@
 extern alias server;
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -15,14 +14,7 @@ public class NetworkTests
 	// polls for up to 5 s, doing act (a frame) between polls
 	static void WaitFor( Func<bool> bDone, Action act = null )
 	{
-		Stopwatch sw = Stopwatch.StartNew();
-		while (!bDone() && sw.ElapsedMilliseconds < 5000)
-		{
-			if (act != null)
-				act();
-			Thread.Sleep(10);
-		}
-		Assert.True(bDone());
+		ServerFixture.Until(bDone, 5, act);
 	}
 
 	// two guests logged in, in the match room and paired by FindMatch; rid: theirs, seen: the pair each was given
