@@ -28,6 +28,8 @@ public static class Levels
 
 		// Resources paths
 		Host.AddPrefab("Sound/pfSpotSound", () => Obj("pfSpotSound", null, typeof(AudioSource), typeof(csSimpleSpotSound)));
+		foreach (string s in new string[]{ "Button", "ButtonFail", "Panpare", "WannaCard", "CancelHand", "incomming" })
+			Host.AddResource("Sound/" + s, Clip(s, 44100));
 		Host.AddPrefab("UI/VoiceMessage", () => Obj("VoiceMessage", null, typeof(AudioSource)));
 		Host.AddPrefab("UI/pfSimpleText", SimpleText);
 		Host.AddPrefab("UI/pfMCDialog_MsgLog", () => MsgLog(null, 0, 0, 0).gameObject);
@@ -487,8 +489,9 @@ public static class Levels
 		foreach (string s in clips)
 			anim.AddClip(new AnimationClip { name = s, length = 1 }, s);
 	}
-	static AudioClip Clip(string strName)
+	// a blank clip, of a tenth of a second unless nSamples (44100 a second) says otherwise
+	static AudioClip Clip(string strName, int nSamples = 4410)
 	{
-		return AudioClip.Create(strName, 4410, 1, 44100, false, false);
+		return AudioClip.Create(strName, nSamples, 1, 44100, false, false);
 	}
 }

@@ -280,6 +280,18 @@ public class MatchTests : IDisposable
 		WaitFor(() => Heard(M.ReqReGame) != null);
 		Send(M.AckReGame, (int)csBoard.REGAME.OK);
 		WaitFor(() => Heard(M.RestartGame) != null && csGame.nGameRID == Heard(M.RestartGame).nParam1);
+		// the other gives up and goes back to its menu: my request comes back to me
+		Lose();
+		Send(M.QUIT, rid, (int)csBoard.QUIT_TYPE.GIVEUP);
+		dev.EnterRoom(0);
+		WaitFor(() => dev.nRoomID == 0);
+		Restart();
+		WaitDlg(Tx.REGAME_OPPONENT_QUIT);
+		Tap(0);
+		Run("tap Quit");
+		Tap(0);
+		Back();
+		Match();
 		Lose();
 		Send(M.QUIT, rid, (int)csBoard.QUIT_TYPE.ENDGAME);
 		WaitFor(() => csBoard.GetPlayerType(rid) == csBoard.PLAYER_TYPE.NONE);

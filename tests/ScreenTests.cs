@@ -164,9 +164,10 @@ public class ScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void GooglePlaySignInNamesThePlayerARenameReachesTheServerAndSignOutShowsTheSignIn()
+	public void GooglePlaySignInNamesThePlayerARenameReachesTheServerAndSignOutThenInAgain()
 	{
 		Start();
+		csGame.nServerID = 0;		// the server saved by an earlier session
 		SignIn("GooglePlusSignIn");
 		Assert.Equal("Alice", Text("_UI/MyInfo/Name"));
 		Assert.False(Logged("Exception"));		// the picture request failed quietly
@@ -182,6 +183,8 @@ public class ScreenTests : IDisposable
 		Run("tap SignOut");
 		Until(() => csMainMenu.theMain && csMainMenu.theMain.goSignIn.activeInHierarchy);
 		Assert.False(PlayGamesPlatform.Instance.IsAuthenticated());
+		SignIn("GooglePlusSignIn");
+		Assert.Equal("Alicia", Text("_UI/MyInfo/Name"));
 	}
 
 	[Fact]
@@ -192,7 +195,6 @@ public class ScreenTests : IDisposable
 		// back from leaving a review, Las Vegas is earned
 		csGame.theGame.CreateDialog(csGame.DLG_TYPE.DLG_REVIEW_BONUS);
 		Run("tap Button0");
-		Host.Broadcast("OnApplicationPause", false);
 		int nCity = (int)csAchievement.Type.LasVegas;
 		Until(() => csCity.isOpened(nCity));
 		Run("wait 1");
@@ -290,7 +292,7 @@ public class ScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void PurchaseStaysUnpaidNotSubscribedAndARewardVideoGrantsAStar()
+	public void PurchaseStaysUnpaidNotSubscribedAndARewardVideoGrantsAStarThatPlayingWithoutSpends()
 	{
 		Start();
 		SignIn("GuestSignIn");
@@ -315,6 +317,17 @@ public class ScreenTests : IDisposable
 		Assert.Equal(csText.get(csText.Type.PLAY_CHOICE_INFO), Dialog());
 		Run("tap Button0");
 		Until(() => csGame.nStar == 3);
+		// the game it starts given up, not watching spends a star
+		Until(() => Application.loadedLevel == 2);
+		Run("tap Quit");
+		Run("tap Dialog/Button0");
+		Run("tap Dialog/Button0");
+		Until(() => Application.loadedLevel == 1 && csGame.MainJob.Count == 0);
+		csGame.net.ReqURL("INFO_Update.asp?Type=" + (int)csGameHelper.INFO_UPDATE.CONSUME + "&Param=1", csGame.theGame.OnNetwork_AckURL, true);
+		Until(() => csGame.nStar == 2);
+		Run("tap Start");
+		Run("tap Button1");
+		Until(() => csGame.nStar == 1);
 	}
 
 	[Fact]
@@ -359,6 +372,7 @@ public class ScreenTests : IDisposable
 		// the tips roll on every five seconds
 		csGame.theGame.ShowTips(true);
 		Run("wait 0.1");
+		csGame.theGame.ShowTips(true);		// shown again, as logging in does: they stay
 		string[] tips = csText.get(csText.Type.TIPS_OF_DAY).Split('/');
 		int i = Array.IndexOf(tips, Text("pfTips(Clone)"));
 		Run("wait 5");

@@ -400,7 +400,7 @@ public class csGame : csGameHelper
     		goTips = (GameObject)Instantiate(pfTips);
     		goTips.transform.position = new Vector3(0,-3.5f,0);
     	}
-    	else if (goTips)
+    	else if (goTips && !bShow)
     	{
     		Destroy(goTips);
     	}

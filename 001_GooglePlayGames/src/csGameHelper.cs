@@ -22,7 +22,7 @@ public class csGameHelper : csMobileHelper
 	public static bool			bLocal = false;
 	public static string		LOCAL_SERVER = null;	// address of the local server
 
-	private static Queue<System.Action>	uiJobs = new Queue<System.Action>();
+	private Queue<System.Action>	uiJobs = new Queue<System.Action>();		// this game object's, run in its Update
 
 	// GAME_LOCAL_SERVER names the local server and makes this a local build
 	public static void GetAppParameter()

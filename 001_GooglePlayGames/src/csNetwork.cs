@@ -88,7 +88,7 @@ public class csNetwork
 		public int[]	MatchedRID = new int[3];
 	}
 
-	public delegate void OnConnect( bool bConnected, csNetwork link );
+	public delegate void OnConnect( bool bConnected, csNetwork link );	// link: null when it could not connect
 	public delegate void OnNotify( typeNotify msg );
 	public delegate void OnMessage( string strMessage );
 	public delegate void OnTalk( int idFrom, ContentsType type, byte[] data );
@@ -97,7 +97,7 @@ public class csNetwork
 	public delegate void OnURL( csTextFile src );
 	public delegate void OnMatch( player p1, player p2 );
 
-	public static int		nInstance = 0;
+	public static int		nInstance = 0;		// links of the game's last connect that are trying or connected
 	public int				nServerKey = 0;
 	public int				nRoomID = 0;
 	public float			tmPingDelay = 0;	// seconds of the last ping's round trip
@@ -270,7 +270,7 @@ public class csNetwork
 		{
 			c.Close();
 			if (client == c && cbConnected != null)
-				cbConnected(false, this);
+				cbConnected(false, null);
 			return;
 		}
 		if (client != c)
@@ -278,6 +278,7 @@ public class csNetwork
 		BinaryReader r = new BinaryReader(c.GetStream());
 		writer = new BinaryWriter(c.GetStream());
 		pinger = new Timer(o => Send(PK.Ping, w => w.Write(DateTime.UtcNow.Ticks)), null, 0, 2000);
+		nInstance++;		// a link that connected: when it closes, the game keeps its server
 		if (cbConnected != null)
 			cbConnected(true, this);
 		try

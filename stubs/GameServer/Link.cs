@@ -161,7 +161,7 @@ class Link
 					}
 					Talk(this, idFrom, type, ok);
 				}
-				else if (bToSender)
+				else if (bToSender || (to == null && idTo == 0))		// meant for my partner when I have none: back to me
 					Talk(this, idFrom, type, data);
 				if (to != null)
 					Talk(to, idFrom, type, data);

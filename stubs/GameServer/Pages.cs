@@ -205,8 +205,6 @@ static class Pages
 			p.Name = strName = B64(a, "Param") ?? p.Name;
 			break;
 		case TURN:
-			newAC = p.Star + p.Purchased >= n ? p.Star : -1;
-			break;
 		case CONSUME:
 			newAC = Spend(p, n) ? p.Star : -1;
 			if (newAC >= 0)

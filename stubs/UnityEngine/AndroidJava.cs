@@ -3,6 +3,7 @@
 // logs each call through Debug.Log and answers it. Billing answers unpaid unless a test sets
 // AndroidJavaObject.bPaid; the subscription check answers not subscribed unless a paid
 // subscription was bought; a reward video reports that it was watched; isInstalled answers false.
+// The browser, market, share and update screens pause the game and resume it, as a device does.
 // Results come back as UnitySendMessage delivers them: GameObject.Find(name).SendMessage(method, arg).
 using System;
 using System.Collections.Generic;
@@ -49,6 +50,14 @@ namespace UnityEngine
 				string strData;
 				bool bSubscribed = purchases.TryGetValue((int)args[1], out strData);
 				UnitySendMessage(args[0], "GoogleSubscriptionResult", args[1] + "\b" + bSubscribed + (bSubscribed ? "\b" + strData + "\b" : ""));
+				break;
+			case "openBrowser":
+			case "openMarket":
+			case "share":
+			case "updateGame":
+				// the player leaves the game for that screen and comes back
+				Host.Broadcast("OnApplicationPause", true);
+				Host.Broadcast("OnApplicationPause", false);
 				break;
 			case "isInstalled":
 			case "showWait":		// no wait indicator of its own

@@ -53,6 +53,9 @@ namespace UnityEngine
 			return go;
 		}
 
+		// Resources.Load(path) returns o (a clip, say).
+		public static void AddResource(string path, Object o) { resources[path] = o; }
+
 		// Loads that level at once.
 		public static void Start(int level) { LoadLevel(level); }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Resources: what the host registered under that path
-// (Host.AddPrefab), else null.
+// (Host.AddPrefab, Host.AddResource), else null.
 namespace UnityEngine
 {
 	public static class Resources
