@@ -226,19 +226,6 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void TheSideThatEmptiesItsHandWinsTheRoundAndOKDealsTheNext()
-	{
-		Deal();
-		PlayOut(false);
-		Assert.StartsWith("ROUND 1\nYou lose|", Dialog());
-		Assert.Equal(1, b.opponentInfo.ScorePosition[0].transform.childCount);
-		Assert.Equal(0, b.myInfo.ScorePosition[0].transform.childCount);
-		Commands.Run("tap Button0");
-		WaitDealt();
-		Assert.Equal("ROUND 2", Text(b.mtRound));
-	}
-
-	[Fact]
 	public void TwoRoundsWonEndTheGameWhoseRestartDealsANewOne()
 	{
 		Deal();

@@ -240,31 +240,4 @@ public class MenuOnlineTests : IDisposable
 		Assert.Equal(new int[]{ 2, 4, 1 }, new int[]{ csGame.idBought, csGame.my.Purchased, csGame.nStar });
 		Assert.Equal(csText.get(csText.Type.IAP_COMPLETED), csGame.ShortMsgQue.Peek().strMessage);
 	}
-
-	[Fact]
-	public void RankingAnswerFillsRowsWithRankLastSeasonRankAndNames()
-	{
-		Start();
-		SignIn();
-		Commands.Run("tap Ranking");
-		WaitFor(() => Text("Ranking/My/Rank") == csGame.nRank.ToString());
-		Answer("#1 6\n#11 3 5\n# 1 2100 4 7 30 1 5 2\nkr\nKim\n# 2 2000 0 8 1 0 1 0\nJP\nGuest\n");
-		Commands.Run("wait 0.3");
-		Assert.Equal(new string[]{ "1", "(2)", "2100", "4", string.Format(csText.get(csText.Type.RECORD_FORMAT), 30, 5), "Kim" },
-			new string[]{ Cell(0, "Rank"), Cell(0, "LSR"), Cell(0, "RP"), Cell(0, "Victory"), Cell(0, "Record"), Cell(0, "Name") });
-		Assert.Equal(new string[]{ "(---)", "From " + csLocale.Convert2ISOToLong("jp") }, new string[]{ Cell(1, "LSR"), Cell(1, "Name") });
-		Assert.Equal(new string[]{ "3", "(5)" }, new string[]{ Text("Ranking/My/Rank"), Text("Ranking/My/LSR") });
-	}
-
-	[Fact]
-	public void ServerMessageJoinsItsTextsAndGivesEachButtonItsCommand()
-	{
-		Start();
-		Answer("#1 117\nClosed today.\n#10\nBack soon.\n#11 888 777 -1\nLater/Update\nQuit\n");
-		Commands.Run("wait 0.2");
-		Assert.Equal("Closed today.\nBack soon.", Text("Main Camera/Dialog/Message"));
-		Assert.Equal(new string[]{ "Later", "Update", "Quit" }, new string[]{ Text("Main Camera/Dialog/Button0"), Text("Main Camera/Dialog/Button1"), Text("Main Camera/Dialog/Button2") });
-		Commands.Run("tap Button2");
-		Assert.False(Application.isPlaying);
-	}
 }

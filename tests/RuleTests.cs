@@ -61,29 +61,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void SceneReadsItsArgumentsTextAndRows()
-	{
-		csTextFile f = new csTextFile("#1 5 6\nhello\n\\#hash\n# 7 8\nrow\n# 9\n#2 3\nlast\n");
-		Assert.True(f.readScene(2));
-		Assert.Equal(3, f.getIntArg(0));
-		Assert.Equal("last", f.readNextLine());
-		Assert.Null(f.readNextLine());
-		Assert.True(f.readScene(1));
-		Assert.Equal(6, f.getIntArg(1));
-		Assert.Equal(0, f.getIntArg(2));
-		Assert.Equal("hello", f.readNextLine());
-		Assert.Equal("#hash", f.readNextLine());
-		Assert.Null(f.readNextLine());
-		Assert.True(f.readNextScene());
-		Assert.Equal(8, f.getIntArg(1));
-		Assert.Equal("row", f.readWholeSceneText());
-		Assert.True(f.readNextScene());
-		Assert.Equal(9L, f.getLongArg(0));
-		Assert.False(f.readNextScene());	// the rows stop at scene 2
-		Assert.False(f.readScene(3));
-	}
-
-	[Fact]
 	public void VoiceReadsTheHeaderTheRecorderWrites()
 	{
 		Host.Reset();

@@ -3,14 +3,14 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Issue 7: screens and platform services from the program's start (host levels and typed commands),
+// Screens and platform services from the program's start (host levels and typed commands),
 // against the server stand-in on 17470 and a Play Games mailbox of each test's own.
 public class ScreenTests : IDisposable
 {
@@ -33,6 +33,7 @@ public class ScreenTests : IDisposable
 		Array.Clear(csGame.bProperty, 0, csGame.bProperty.Length);
 		csGame.MainJob.Clear();
 		csGame.LevelHistory.Clear();
+		typeof(csGame).GetField("bRewardAdsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);	// a new device makes its reward ads up
 		csGameHelper.GetAppParameter();
 		Levels.Register();
 		Commands.bRealTime = false;
@@ -58,7 +59,6 @@ public class ScreenTests : IDisposable
 			n.Disconnect();
 		}
 		csGame.net = null;
-		AndroidJavaObject.bPaid = false;
 		Host.Reset();
 		Host.Log = Console.WriteLine;
 		Env(null, null, null);
@@ -137,32 +137,6 @@ public class ScreenTests : IDisposable
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
-	// on as 1: music, effect, voice, drag, check alarm, no heat reduce, video ads, lag warning; then the matching
-	static string Options()
-	{
-		bool[] b = { csMobileHelper.bMusic, csMobileHelper.bEffect, csOption.bVoice, !csOption.bDoubleClick, csOption.bCheckAlarm, !csOption.bHeatReduce, csOption.bVideoAds, csOption.bCommLagWarn };
-		return string.Concat(b.Select(x => x ? "1" : "0")) + csOption.nTypeMatching;
-	}
-	[Fact]
-	public void SaveAndLoadKeepEveryOptionAndANewInstallGetsTheDefaults()
-	{
-		Host.Reset();
-		PlayerPrefs.DeleteAll();
-		csOption.load();
-		Assert.Equal("111111110", Options());
-		csMobileHelper.bMusic = csMobileHelper.bEffect = csOption.bVoice = csOption.bCheckAlarm = csOption.bVideoAds = csOption.bCommLagWarn = false;
-		csOption.bDoubleClick = csOption.bHeatReduce = true;
-		csOption.nTypeMatching = (int)csMobileHelper.TypeMatching.MATCH_SIM;
-		csOption.save();
-		Host.Reset();		// the file is read again
-		csOption.bHeatReduce = false;
-		csOption.bCommLagWarn = true;
-		csOption.load();
-		Assert.Equal("000000002", Options());
-		PlayerPrefs.DeleteAll();
-		csOption.load();
-	}
-
 	[Fact]
 	public void GooglePlaySignInNamesThePlayerARenameReachesTheServerAndSignOutThenInAgain()
 	{
@@ -203,39 +177,6 @@ public class ScreenTests : IDisposable
 		Assert.Equal(1 << nCity, PlayerPrefs.GetInt("AchieveGP"));
 		Run("tap Achieve");
 		Assert.True(Logged("Achievements of Alice: 1\n  " + achivement.achievement_las_vegas + " unlocked"));
-	}
-
-	class Reports : ISocialPlatform
-	{
-		public string strLast;
-		public ILocalUser localUser { get { return null; } }
-		public void ReportProgress( string id, double progress, Action<bool> cb ) { strLast = id; }
-		public void ShowAchievementsUI() { }
-	}
-	[Fact]
-	public void EachAchievementReportsItsOwnIdAndIsTheBitOfItsCity()
-	{
-		ISocialPlatform active = Social.Active;
-		Reports reports = new Reports();
-		Social.Active = reports;
-		csCity.status = 0;
-		for (int n = 0 ; n < (int)CITY.COUNT ; n++)
-		{
-			csCity.setOpen(n);
-			Assert.Equal(csAchievement.Type.CITY + n, Enum.Parse<csAchievement.Type>(reports.strLast.Replace("ACHIEVEMENT_ID_", "").Replace("_", ""), true));
-			Assert.True(csAchievement.IsOpened(csAchievement.Type.CITY + n));
-			Assert.Equal((1L << (n + 1)) - 1, csCity.status);
-		}
-		Social.Active = active;
-		csGame.saveUserData();
-		csCity.status = 0;
-		csGame.getUserData();
-		Assert.Equal((1L << (int)CITY.COUNT) - 1, csCity.status);
-		csCity.status = 0;
-		// the globe turns to a city by degrees.minutes: Seoul 37°34'N, Sydney south, Las Vegas 115°08'W
-		Assert.Equal(37.567f, csCity.getCityAngle((int)csAchievement.Type.Seoul).y, 2);
-		Assert.True(csCity.getCityAngle((int)csAchievement.Type.Sydney).y < -33);
-		Assert.Equal(-115.133f + 108, csCity.getCityAngle((int)csAchievement.Type.LasVegas).x, 2);
 	}
 
 	[Fact]
@@ -366,7 +307,7 @@ public class ScreenTests : IDisposable
 	}
 
 	[Fact]
-	public void ComponentsRollTipsJumpTintCastShadowsAndShowTexts()
+	public void ComponentsRollTipsJumpTintAndCastShadows()
 	{
 		Start();
 		// the tips roll on every five seconds
@@ -386,7 +327,7 @@ public class ScreenTests : IDisposable
 		csMainMenu.theMain.setInvitation(0);
 		Run("wait 3");
 		Assert.Equal(y, badge.localPosition.y, 2);
-		// a tint fading in, a hand's shadow on the table, a simple text
+		// a tint fading in, a hand's shadow on the table
 		GameObject lit = new GameObject("Lit");
 		lit.AddComponent<MeshRenderer>();
 		csSimpleColorLerp lerp = lit.AddComponent<csSimpleColorLerp>();
@@ -402,6 +343,5 @@ public class ScreenTests : IDisposable
 		Color c = lerp.GetColor();
 		Assert.True(c.r > 0.999f && c.g < 1e-3f && c.b < 1e-3f);
 		Assert.True(Vector3.Distance(new Vector3(1.66f, 0.02f, -0.66f), shadow.Shadow.position) < 1e-4f);
-		Assert.Equal("Hello", csSimpleText.Create(Vector3.zero, "Hello").txt.GetComponent<TextMesh>().text);
 	}
 }

@@ -263,8 +263,10 @@ public class csNetwork
 	{
 		try
 		{
-			if (!c.ConnectAsync(ip, port).Wait(10000))
+			IAsyncResult ar = c.BeginConnect(ip, port, null, null);
+			if (!ar.AsyncWaitHandle.WaitOne(10000))
 				throw new TimeoutException();
+			c.EndConnect(ar);
 		}
 		catch (Exception)
 		{

@@ -44,7 +44,9 @@ public class csTextFile
 		nHead = i;
 		nLine = i + 1;
 		string[] a = lines[i].Substring(1).Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
-		args = IsRow(i) ? a : a[1..];	// a numbered scene's key is not an argument
+		int n = IsRow(i) ? 0 : 1;		// a numbered scene's key is not an argument
+		args = new string[a.Length - n];
+		Array.Copy(a, n, args, 0, args.Length);
 	}
 
 	// finds a numbered scene from the top

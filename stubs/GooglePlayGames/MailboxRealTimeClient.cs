@@ -105,7 +105,7 @@ namespace GooglePlayGames
 			switch (strKind)
 			{
 			case "join":
-				opponent = new Participant(strFrom, Encoding.UTF8.GetString(data));
+				opponent = new Participant(strFrom);
 				bConnected = true;
 				listener.OnRoomConnected(true);
 				break;
@@ -162,7 +162,7 @@ namespace GooglePlayGames
 					continue;	// taken meanwhile
 				}
 				if (lines[0] != strMe)
-					list.Add(new Invitation(Path.GetFileNameWithoutExtension(strFile), new Participant(lines[0], lines[1])));
+					list.Add(new Invitation(Path.GetFileNameWithoutExtension(strFile)));
 			}
 			return list;
 		}
@@ -236,7 +236,7 @@ namespace GooglePlayGames
 				}
 				strRoom = invitationId;
 				this.listener = listener;
-				opponent = new Participant(lines[0], lines[1]);
+				opponent = new Participant(lines[0]);
 				Send(strRoom, opponent.ParticipantId, "join", Encoding.UTF8.GetBytes(platform.GetUserDisplayName()));
 				bConnected = true;
 				PlayGamesPlatform.Log("invitation " + strRoom + " accepted");

@@ -1,5 +1,5 @@
-// Stand-in for the SimpleJSON parser's node: an object, an array or a plain value. A missing key or
-// index gives an empty node, which reads as null (string) and false (AsBool).
+// Stand-in for the SimpleJSON parser's node: an object or a plain value (an array is read past and
+// left empty). A missing key gives an empty node, which reads as null (string) and false (AsBool).
 using System.Collections.Generic;
 using System.Text;
 
@@ -8,13 +8,7 @@ namespace SimpleJSON
 	public class JSONNode
 	{
 		Dictionary<string, JSONNode>	members = null;	// object
-		List<JSONNode>	items = null;	// array
 		string	strValue = null;	// string, number, true or false; null for null and missing
-
-		public string Value
-		{
-			get { return strValue; }
-		}
 
 		public JSONNode this[string key]
 		{
@@ -23,11 +17,6 @@ namespace SimpleJSON
 				JSONNode node;
 				return members != null && members.TryGetValue(key, out node) ? node : new JSONNode();
 			}
-		}
-
-		public JSONNode this[int index]
-		{
-			get { return items != null && index >= 0 && index < items.Count ? items[index] : new JSONNode(); }
 		}
 
 		public bool AsBool
@@ -76,7 +65,6 @@ namespace SimpleJSON
 				} while (s[i++] == ',');
 				break;
 			case '[':
-				node.items = new List<JSONNode>();
 				i++;
 				SkipSpace(s, ref i);
 				if (s[i] == ']')
@@ -86,7 +74,7 @@ namespace SimpleJSON
 				}
 				do
 				{
-					node.items.Add(ParseValue(s, ref i));
+					ParseValue(s, ref i);
 					SkipSpace(s, ref i);
 				} while (s[i++] == ',');
 				break;

@@ -19,6 +19,12 @@ namespace UnityEngine
 		public void Dispose()
 		{
 		}
+		// Host.Reset: a new device, unpaid, with nothing bought and no video made up
+		internal static void Reset()
+		{
+			bPaid = bVideoReady = false;
+			purchases.Clear();
+		}
 		public void Call(string strMethod, params object[] args)
 		{
 			Invoke(strMethod, args);

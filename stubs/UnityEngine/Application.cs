@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Host.RequestLevel(index); }
 		public static void LoadLevel(string name) { Host.RequestLevel(Host.levels.FindIndex(l => l.Key == name)); }
 		public static void LoadLevelAsync(int index) { LoadLevel(index); }
-		public static void LoadLevelAsync(string name) { LoadLevel(name); }
 
 		public static void OpenURL(string url) { Host.Write("OpenURL: " + url); }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
 		{
 			GUIStyle s;
 			if (!styles.TryGetValue(styleName, out s))
-				styles[styleName] = s = new GUIStyle { name = styleName };
+				styles[styleName] = s = new GUIStyle();
 			return s;
 		}
 	}

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public class GUIStyle
 	{
-		public string name = string.Empty;
 		public TextAnchor alignment;
-		public int fontSize;
 	}
 }

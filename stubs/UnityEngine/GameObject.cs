@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal GameObject goPrefab;		// the prefab this object was built from
 		Transform tf;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -84,7 +83,6 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// An active object by name, or by a path "a/b" (a leading '/' anchors the path at a root).
 		public static GameObject Find(string name)

@@ -96,13 +96,6 @@ namespace UnityEngine
 				LoadLevel(nPendingLevel);
 		}
 
-		// Frames of dt until that much game time has passed.
-		public static void Run(float seconds, float dt = 1f / 30)
-		{
-			for (int n = (int)Math.Ceiling(seconds / dt - 1e-4); n > 0 && Application.isPlaying; n--)
-				Frame(dt);
-		}
-
 		// Delivered in the next frame (Input.touches, and mouse button 0 for finger 0); a second
 		// event of the same finger goes to the frame after. A held finger reports Stationary.
 		public static void Touch(Vector2 screen, TouchPhase phase, int fingerId = 0) { Input.Queue(screen, phase, fingerId); }
@@ -157,6 +150,7 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			TouchScreenKeyboard.Reset();
 			Microphone.Reset();
+			AndroidJavaObject.Reset();
 			GUI.Reset();
 			AudioListener.volume = 1;
 			QualitySettings.vSyncCount = 1;

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's PlayerPrefs: ints, floats and strings kept in a text file
+// Stand-in for the Unity engine's PlayerPrefs: ints and strings kept in a text file
 // named by the GAME_PREFS_FILE environment variable (default PlayerPrefs.txt in the current
-// directory), one "type<TAB>key<TAB>value" line each (type i, f or s; \t \n \r \\ escaped).
+// directory), one "type<TAB>key<TAB>value" line each (type i or s; \t \n \r \\ escaped).
 // The file is read on first use and written by Save (and by Application.Quit).
 using System;
 using System.Collections.Generic;
@@ -39,8 +39,6 @@ namespace UnityEngine
 						string key = Unescape(f[1]);
 						if (f[0] == "i")
 							values[key] = int.Parse(f[2], CultureInfo.InvariantCulture);
-						else if (f[0] == "f")
-							values[key] = float.Parse(f[2], CultureInfo.InvariantCulture);
 						else
 							values[key] = Unescape(f[2]);
 					}
@@ -49,13 +47,9 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; }
 		public static int GetInt(string key, int defaultValue = 0) { object o; return Values.TryGetValue(key, out o) && o is int ? (int)o : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { object o; return Values.TryGetValue(key, out o) && o is float ? (float)o : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object o; return Values.TryGetValue(key, out o) && o is string ? (string)o : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
@@ -63,8 +57,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string value = kv.Value is string ? Escape((string)kv.Value) : ((IFormattable)kv.Value).ToString(null, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "i" : "s";
+				string value = kv.Value is int ? ((int)kv.Value).ToString(CultureInfo.InvariantCulture) : Escape((string)kv.Value);
 				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(value).Append('\n');
 			}
 			string path = FilePath;

@@ -1,9 +1,8 @@
-// Stand-in for the Unity engine's WWW: a real HTTP GET (or POST when there is post data) in the
-// background. A coroutine that yields it resumes when it is done; offline it ends with an error.
+// Stand-in for the Unity engine's WWW: a real HTTP GET in the background. A coroutine that yields
+// it resumes when it is done; offline it ends with an error.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -19,27 +18,21 @@ namespace UnityEngine
 		public string url { get; private set; }
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		// the game sends no post data
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			task = Fetch(postData, headers);
+			task = Fetch(headers);
 		}
 
-		async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+		async Task Fetch(Dictionary<string, string> headers)
 		{
 			try
 			{
-				HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-				if (postData != null)
-				{
-					req.Content = new ByteArrayContent(postData);
-					req.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-				}
+				HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Get, url);
 				if (headers != null)
 					foreach (KeyValuePair<string, string> h in headers)
-						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
-							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+						req.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				using (HttpResponseMessage resp = await client.SendAsync(req).ConfigureAwait(false))
 				{
 					data = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);

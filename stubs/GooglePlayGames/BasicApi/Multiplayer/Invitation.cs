@@ -4,12 +4,10 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 	public class Invitation
 	{
 		public string InvitationId { get; private set; }
-		public Participant Inviter { get; private set; }
 
-		internal Invitation(string invitationId, Participant inviter)
+		internal Invitation(string invitationId)
 		{
 			InvitationId = invitationId;
-			Inviter = inviter;
 		}
 	}
 }

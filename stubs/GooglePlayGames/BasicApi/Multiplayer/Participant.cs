@@ -4,12 +4,10 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 	public class Participant
 	{
 		public string ParticipantId { get; private set; }
-		public string DisplayName { get; private set; }
 
-		internal Participant(string participantId, string displayName)
+		internal Participant(string participantId)
 		{
 			ParticipantId = participantId;
-			DisplayName = displayName;
 		}
 	}
 }
