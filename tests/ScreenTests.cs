@@ -251,9 +251,14 @@ public class ScreenTests : IDisposable
 		Run("wait 0.1");
 		Assert.True(!menu.AdsRemoveItemAndroid.activeSelf && menu.AdsRemovedInfo.activeSelf && menu.PremiumAccountInfo.activeSelf && !menu.PremiumAccountItem.activeSelf);
 		csGame.bProperty[(int)START_PROPERTIES.RemoveAds] = csGame.bPremiumVersion = false;
+		// a turn spent on the server, from 3 stars to 2
+		Action spend = () =>
+		{
+			csGame.net.ReqURL("INFO_Update.asp?Type=" + (int)csGameHelper.INFO_UPDATE.CONSUME + "&Param=1", csGame.theGame.OnNetwork_AckURL, true);
+			Until(() => csGame.nStar == 2);
+		};
 		// a star short after a game: the video is offered, and watching it earns one on the server
-		csGame.net.ReqURL("INFO_Update.asp?Type=" + (int)csGameHelper.INFO_UPDATE.CONSUME + "&Param=1", csGame.theGame.OnNetwork_AckURL, true);
-		Until(() => csGame.nStar == 2);
+		spend();
 		Run("tap Start");
 		Assert.Equal(csText.get(csText.Type.PLAY_CHOICE_INFO), Dialog());
 		Run("tap Button0");
@@ -264,8 +269,7 @@ public class ScreenTests : IDisposable
 		Run("tap Dialog/Button0");
 		Run("tap Dialog/Button0");
 		Until(() => Application.loadedLevel == 1 && csGame.MainJob.Count == 0);
-		csGame.net.ReqURL("INFO_Update.asp?Type=" + (int)csGameHelper.INFO_UPDATE.CONSUME + "&Param=1", csGame.theGame.OnNetwork_AckURL, true);
-		Until(() => csGame.nStar == 2);
+		spend();
 		Run("tap Start");
 		Run("tap Button1");
 		Until(() => csGame.nStar == 1);
