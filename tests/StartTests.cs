@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,5 +47,14 @@ public class StartTests
 		Commands.Run("tap Option");
 		Commands.Run("wait 2");
 		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void PartsTurnByTheirSpeedAndMarkEachObject()
+	{
+		Host.Reset();
+		string strOut = Commands.Run("parts");
+		Assert.Contains("SimpleRotate after 1.0 s: localEulerAngles (20.0, 15.0, 5.0)", strOut);
+		Assert.Equal(3, strOut.Split('\n').Count(s => s.Contains("Gizmos.DrawSphere") && s.EndsWith("radius 0.25")));
 	}
 }
