@@ -1,5 +1,5 @@
 // Stand-in for the Play Games real-time multiplayer service: players on this machine meet through
-// files in the mailbox folder. An invitation is "<room>.inv" (inviter's id and name, open to any
+// files in the mailbox folder. An invitation is "<room>.inv" (the inviter's id, open to any
 // other player); a message is "<room>.<to>.<ticks>-<seq>.<from>.<kind>" (kind: join, data, leave,
 // decline). A background thread lists the invitations and reads (then deletes) the messages for me
 // in name order; it makes all the callbacks, as the service's own thread would.
@@ -197,7 +197,7 @@ namespace GooglePlayGames
 				this.listener = listener;
 				opponent = null;
 				bConnected = false;
-				WriteFile(strRoom + ".inv", Encoding.UTF8.GetBytes(platform.GetUserId() + "\n" + platform.GetUserDisplayName()));
+				WriteFile(strRoom + ".inv", Encoding.UTF8.GetBytes(platform.GetUserId()));
 				PlayGamesPlatform.Log("invitation " + strRoom + " sent");
 			}
 		}
@@ -237,7 +237,7 @@ namespace GooglePlayGames
 				strRoom = invitationId;
 				this.listener = listener;
 				opponent = new Participant(lines[0]);
-				Send(strRoom, opponent.ParticipantId, "join", Encoding.UTF8.GetBytes(platform.GetUserDisplayName()));
+				Send(strRoom, opponent.ParticipantId, "join", new byte[0]);
 				bConnected = true;
 				PlayGamesPlatform.Log("invitation " + strRoom + " accepted");
 				Post(() => listener.OnRoomConnected(true));
