@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +54,8 @@ public class StartTests
 		Host.Reset();
 		string strOut = Commands.Run("parts");
 		Assert.Contains("SimpleRotate after 1.0 s: localEulerAngles (20.0, 15.0, 5.0)", strOut);
-		Assert.Equal(3, strOut.Split('\n').Count(s => s.Contains("Gizmos.DrawSphere") && s.EndsWith("radius 0.25")));
+		Assert.Contains("  Gizmos.DrawSphere (0.0, 0.0, 0.0) radius 0.25", strOut);
+		Assert.Contains("  Gizmos.DrawSphere (1.9, 0.2, -0.5) radius 0.25", strOut);
+		Assert.Contains("  Gizmos.DrawSphere (1.9, 1.1, -0.1) radius 0.25", strOut);
 	}
 }
