@@ -155,6 +155,16 @@ public class BoardTests
 		csBoard.playerHan = csBoard.PLAYER_TYPE.AI;	// not one's own
 		Commands.Run("tap OpponentInfo/Emotion0");
 		Assert.False(b.opponentInfo.emotions[0].bOn);
+		// a button with no parent on the document camera's layer starts on the main camera
+		string strLog = string.Empty;
+		Host.Log = s => strLog += s;
+		new GameObject("Camera:Document").AddComponent<Camera>();
+		GameObject go = new GameObject("Loose");
+		go.layer = 10;
+		go.AddComponent<csSimpleButton>();
+		Commands.Run("wait 0.1");
+		Host.Log = Console.WriteLine;
+		Assert.DoesNotContain("Exception", strLog);
 	}
 
 	[Fact]
@@ -174,6 +184,14 @@ public class BoardTests
 		Assert.False(follow.enabled);
 		Commands.Run("tap View");
 		Assert.True(follow.enabled);
+		foreach (bool bTop in new bool[] { true, false })	// asked for while no clip plays, either view runs its clip
+		{
+			Commands.Run("wait 1.5");
+			view.bTopView = !bTop;
+			view.setView(bTop);
+			Commands.Run("wait 0.5");
+			Assert.True(view.animation.isPlaying);
+		}
 	}
 
 	// a drop goes to the nearest pile within reach that takes the card, so the piles near each drop are laid too
@@ -221,6 +239,13 @@ public class BoardTests
 		Commands.Run("drag 10 5");	// Q on 7: back, a miss
 		Commands.Run("drag 0 6");	// the other side's miss is not mine
 		Commands.Run("drag 11 12");	// a wrong drop off the floor is no miss
+		csCard c = Top(13);			// a drag the system cancels goes back, no miss
+		Vector3 a = c.myCam.WorldToScreenPoint(c.collider.bounds.center);
+		Host.Touch(a, TouchPhase.Began);
+		Host.Touch(a + Vector3.up * 40, TouchPhase.Moved);
+		Host.Touch(a + Vector3.up * 40, TouchPhase.Canceled);
+		Commands.Run("wait 1");
+		Assert.False(c.isDragging);
 		Assert.Equal(new int[] { T(11, 2), T(11, 1), T(2, 2) }, new int[] { Top(10).nType, Top(0).nType, Top(11).nType });
 		Assert.Equal("1", Text(b.mtMiss));
 	}

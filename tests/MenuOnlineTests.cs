@@ -114,6 +114,10 @@ public class MenuOnlineTests : IDisposable
 	public void RankingShowsTheSeasonsRowsAndMyRank()
 	{
 		Start();
+		Commands.Run("tap Ranking");		// not signed in: no list, and Return leaves
+		Commands.Run("tap Return");
+		Commands.Run("wait 1");
+		Assert.Equal(1, Application.loadedLevel);
 		SignIn();
 		Commands.Run("tap Ranking");
 		WaitFor(() => Text("Ranking/My/Rank") == csGame.nRank.ToString());

@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -58,6 +60,18 @@ public class RuleTests
 		Assert.False(rule.isValidMove(0, 0));
 		Assert.True(rule.isValidMove(0, 3));	// off a pile onto an empty slot
 		Assert.False(rule.isValidMove(1, 3));	// the bottom card stays
+
+		// a search asked for while one runs is dropped: the first side's move reaches the first caller
+		Vector3 first = Vector3.zero;
+		bool bSecond = false;
+		ManualResetEvent release = new ManualResetEvent(false);
+		rule.doAI(csRuleSpeed.HAN, v => { first = v; release.WaitOne(); });
+		rule.doAI(csRuleSpeed.CHO, v => bSecond = true);
+		release.Set();
+		while (rule.thinking != null)
+			Thread.Sleep(1);
+		Assert.False(bSecond);
+		Assert.InRange(first.y, 0, 4);
 	}
 
 	[Fact]
@@ -78,6 +92,10 @@ public class RuleTests
 		Assert.Equal(1, heard.channels);
 		Assert.Equal(4000, heard.frequency);
 		Assert.Equal(400, heard.samples);
+		pcm[2] = 1;		// the same bytes as one byte a sample: every byte makes a sample
+		float[] bytes = new float[800];
+		csVoice.Create(pcm).audio.clip.GetData(bytes, 0);
+		Assert.DoesNotContain(0f, bytes.Skip(10));
 		Assert.True(csVoice.Create(new byte[7]) == null);
 	}
 }

@@ -147,6 +147,11 @@ public class ScreenTests : IDisposable
 		Assert.False(Logged("Exception"));		// the picture request failed quietly
 		Run("tap Option");
 		Run("tap ChangeName");
+		object kb = typeof(csOption).GetField("keyboard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UnityEngine.Object.FindObjectsOfType(typeof(csOption))[0]);
+		typeof(TouchScreenKeyboard).GetProperty("wasCanceled").SetValue(kb, true);	// the player cancels the keyboard
+		Run("wait 0.1");
+		Assert.False(Logged("Exception"));
+		Run("tap ChangeName");
 		Run("type Alicia");
 		Run("tap MainMenu");
 		string strName = null;

@@ -236,10 +236,11 @@ public class csMsgLogDialog : csMobileHelper
             if (keyboard.active)
             {
                 keyboard.active = false;
-                keyboard = null;
             }
+            keyboard = null;
         }
         strChat = string.Empty;
+        bTyping = false;
     }
 
     void DoAction()

@@ -717,6 +717,7 @@ public class csBoard : csMobileHelper
 	{
 		// 평상시 카드가 위치할 곳을 정해줌.
 		float xLocalPos	= row * 0.25f;
+		float yLocalPos	= DeckHeight(row, col);	// the pile's own height, before the column is mirrored for the view
 
 		if( col == 1)	// this is center, special!
 			xLocalPos	= bUpsideDown ? _bposr[row] : _bpos[row];			// 3/8
@@ -730,7 +731,7 @@ public class csBoard : csMobileHelper
 		}
 
 		return new Vector3( LT.x + (RT.x - LT.x) * xLocalPos + Random.Range(-0.1f,0.1f),		//카드 위치에 약간씩 변화를 줌.
-						DeckHeight(row, col),
+						yLocalPos,
 						LB.z + (RT.z - RB.z) * col * 0.5f + Random.Range(-0.1f,0.1f));
 						
 	}
@@ -2138,7 +2139,7 @@ public class csBoard : csMobileHelper
 			Dictionary<int,float> dicPos = new Dictionary<int, float>();
 			int i;
 			for( i = 0; i < 15; i++)
-				dicPos.Add( i, ((Vector2) (GetCardPosition( i) - cs.transform.localPosition)).sqrMagnitude);
+				dicPos.Add( i, Vector3.Scale( GetCardPosition( i) - cs.transform.localPosition, new Vector3( 1, 0, 1)).sqrMagnitude);	// on the table, height aside
 			var sortedPos = from pair in dicPos
               				orderby pair.Value ascending
                      		select pair;
@@ -2281,7 +2282,7 @@ public class csBoard : csMobileHelper
 				csGame.theGame.UpdateGameResult( 0);
 			else
 			{
-				if( bMyWin && (int) type != (int) QUIT_TYPE.NO_DIALOG)
+				if( bMyWin && (int) type == (int) QUIT_TYPE.NO_DIALOG)
 				{
 					if( GetRoundScore( true) == 2 && GetRoundScore( false) == 0)
 						csAchievement.Open( csAchievement.Type.Seoul);	// 빈 손 승리 

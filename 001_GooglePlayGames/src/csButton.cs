@@ -22,10 +22,10 @@ public class csButton : MonoBehaviour
 			{
 				fingerID = touch.fingerId;
 			}
-			else if (touch.phase == TouchPhase.Ended && touch.fingerId == fingerID)
+			else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fingerID)
 			{
 				fingerID = -1;
-				if (handler && IsTouched(touch.position))
+				if (touch.phase == TouchPhase.Ended && handler && IsTouched(touch.position))
 					handler.OnClick(this);
 			}
 		}

@@ -28,8 +28,8 @@ public class csCamera : csMobileHelper {
     private void ChangeView() {
 		string	strCamera = (bFocusOnBottom)? "CameraDownBackward" : "CameraDownForward";
 
-		// Reads bTopView before it is flipped: leaving the side view plays the clip forward,
-		// leaving the top view plays it backward.
+		// Reads bTopView before it is flipped: leaving the side view plays the clip backward,
+		// leaving the top view plays it forward.
 		setPlayMode (strCamera, bTopView);
         animation.Play (strCamera, PlayMode.StopAll);
         bTopView = !bTopView;
@@ -58,10 +58,10 @@ public class csCamera : csMobileHelper {
         // bTopView itself.
         if (this.bTopView) {
             animation[strCamera].speed = 1;
-            animation[strCamera].time = animation[strCamera].length;
+            animation[strCamera].time = 0f;
         } else {
             animation[strCamera].speed = -1;
-            animation[strCamera].time = 0f;
+            animation[strCamera].time = animation[strCamera].length;
         }
 
         animation.Play(strCamera, PlayMode.StopAll);

@@ -43,7 +43,11 @@ public class csDlgRanking : csDialog {
             // A cached ranking is reused for 5 minutes after its last update; otherwise the top
             // 100 are requested again.
             if (rankASP == null || tNextRefresh < Time.realtimeSinceStartup) {
-                csGame.theGame.RequestRanking(0, 100, OnAddRank);
+                // Without a connection there is no list to wait for.
+                if (csGame.net != null && csGame.net.isConnected())
+                    csGame.theGame.RequestRanking(0, 100, OnAddRank);
+                else
+                    csGame.theGame.ShowWait(false, true);
             } else
                 OnAddRank(rankASP);
         }

@@ -328,11 +328,11 @@ public class csOption : csMobileHelper
 		// Keyboard
 		if( keyboard != null )
 		{
-			// Cancel is checked before done; after CloseKeyboard, keyboard is null, so the next
-			// check needs the null guard it already relies on.
+			// Cancel is checked before done; after CloseKeyboard, keyboard is null, so done is
+			// read only when it was not canceled.
 			if( keyboard.wasCanceled )
 				CloseKeyboard();
-			if( keyboard.done )
+			else if( keyboard.done )
 			{
 				// The trimmed entry is capped at 16 bytes of UTF-8, not 16 characters.
 				csGame.my.Name = makeShort( keyboard.text.Trim(), 16 );

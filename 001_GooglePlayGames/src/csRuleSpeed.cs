@@ -292,10 +292,10 @@ public class csRuleSpeed : csRuleBase {
     /// not used.
     /// </summary>
     public override void doAI(int fromCol, OnAIResult cb) {
-        nMyCol = fromCol;
-        AI_TIMEFACTOR = k1;
-        cbResult = cb;
         if (thinking == null) {
+            nMyCol = fromCol;
+            AI_TIMEFACTOR = k1;
+            cbResult = cb;
             thinking = new System.Threading.Thread(_aithread);
             thinking.Start(this);
         }

@@ -62,7 +62,7 @@ public class csSimpleButton : csMobileHelper {
     /// </summary>
     private bool IsMyLineage(Transform t, int nLimit = 1) {
         Transform tLineage = transform.parent;
-        for (int i = 0; i < nLimit; i++) {
+        for (int i = 0; i < nLimit && tLineage != null; i++) {
             if (t.root == tLineage) return true;
             tLineage = tLineage.parent;
         }
@@ -114,6 +114,14 @@ public class csSimpleButton : csMobileHelper {
 
                     }
                     break;
+                case TouchPhase.Canceled:
+                    // The system took the touch: a drag goes back, and the press is released
+                    // without a click.
+                    if (fingerID == touch.fingerId) {
+                        if (_isDragging) OnDropCancel();
+                        OnUp();
+                    }
+                    break;
             }
         }
     }
@@ -163,7 +171,7 @@ public class csSimpleButton : csMobileHelper {
     }
 
     protected virtual void OnDrop() {
-        csSimpleSpotSound.Create(handler && handler.OnDrop(id, null) ? "Button" : "ButtonFail");
+        csSimpleSpotSound.Create(handler && handler.OnDrop(id, this) ? "Button" : "ButtonFail");
     }
     protected virtual void OnDropCancel() {
         if (handler) {

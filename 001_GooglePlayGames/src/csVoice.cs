@@ -40,7 +40,7 @@ public class csVoice : csMobileHelper
 			float	g = 0;
 			data = new float[pcmdata.Length-Pos];
 			
-			for( int i=0; i<data.Length; i+=2, ++Pos )
+			for( int i=0; i<data.Length; ++i, ++Pos )
 			{
 				float f = (float) ((float) pcmdata[Pos] / 127.0f);
 				
@@ -78,7 +78,7 @@ public class csVoice : csMobileHelper
 		
 		GameObject	gameObject = (GameObject)Instantiate( Resources.Load("UI/VoiceMessage") );
 		
-		AudioClip	clip = AudioClip.Create( "netchat", data.Length, iChl, iFreq, false, false);
+		AudioClip	clip = AudioClip.Create( "netchat", data.Length / iChl, iChl, iFreq, false, false);
 		clip.SetData( data, 0 );
 		
 		gameObject.audio.clip = clip;

@@ -30,7 +30,7 @@ public class csVoiceRecord : csMobileHelper
 		
 		if( cube )	oldColor = cube.renderer.materials[0].color;
 		
-		if( Microphone.devices == null )
+		if( Microphone.devices.Length == 0 )
 		{
 			gameObject.SetActive(false);
 			return;
@@ -194,7 +194,7 @@ public class csVoiceRecord : csMobileHelper
 	/// </summary>
 	void FindRecordCap( int recFreq )
 	{		
-		if( Microphone.devices == null )
+		if( Microphone.devices.Length == 0 )
 		{
 			gameObject.SetActive(false);
 			return;
