@@ -193,7 +193,7 @@ public static class Commands
 		return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 	}
 
-	// 002_part: SimpleRotate turns an object over a few frames and jsDrawGizmo marks each child
+	// SimpleRotate turns an object over a few frames and jsDrawGizmo marks each child
 	static string Parts()
 	{
 		StringBuilder sb = new StringBuilder();

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// The host: starts the game at level 0 as a device does and runs its frames in real time while it
 /// reads typed commands from standard input, or from the script file given as argument.
-/// `--parts` shows the 002_part example alone.
+/// `--parts` shows the SimpleRotate and jsDrawGizmo example alone.
 /// </summary>
 public static class Program
 {
