@@ -900,7 +900,7 @@ public class csBoard : csMobileHelper
 		if( src == dst )
 			return true;
 		
-		bool bSane = (src / rule.MAXROW == dst / rule.MAXROW);
+		bool bSameCol = (src / rule.MAXROW == dst / rule.MAXROW);
 		csCard cs	= GetCardOnTop( src);
 		csCard cd	= GetCardOnTop( dst);
 		
@@ -908,10 +908,10 @@ public class csBoard : csMobileHelper
 			return false;
 		
 		if (cd == null)
-			return bSane;
+			return bSameCol;
 		
 		int nDelta	= Mathf.Abs(cs.nType % 13 - cd.nType % 13);
-		if (bSane)
+		if (bSameCol)
 		{		
 			// 옆으로 쌓는 규칙. 같은 숫자로만 쌓을 수 있고, 이미 놓인 카드는 뒤집혀있어야 한다.
 			
@@ -1234,7 +1234,7 @@ public class csBoard : csMobileHelper
 	
 	private void SendFullRecovery()
 	{
-		byte[] cs = new byte[ 52];
+		byte[] datas = new byte[ 52];
 		for( int i=0; i< 15; i++)
 		{
 			int lastType = -1;
@@ -1242,13 +1242,13 @@ public class csBoard : csMobileHelper
 			{
 				//						뒤집혀졌나?\
 				if( lastType == -1)
-					cs[c.nType] = (byte) ((c.IsFaceUp()?0x40:0) | 0x80 | i);		// ON Deck
+					datas[c.nType] = (byte) ((c.IsFaceUp()?0x40:0) | 0x80 | i);		// ON Deck
 				else //    앞에 카드  \
-					cs[c.nType] = (byte) ((c.IsFaceUp()?0x40:0) | lastType );		// On Card
+					datas[c.nType] = (byte) ((c.IsFaceUp()?0x40:0) | lastType );		// On Card
 				lastType = c.nType;
 			}
 		}
-		csGame.net.Talk( (byte) MSG_TYPE.FullRecovery,GetPlayerRID( true), 0, 0, cs, true);
+		csGame.net.Talk( (byte) MSG_TYPE.FullRecovery,GetPlayerRID( true), 0, 0, datas, true);
 	}
 	
 	private void OnFullRecovery( byte[] c)
@@ -1706,7 +1706,7 @@ public class csBoard : csMobileHelper
 	private void ClearInvalidHelp( bool bMySide)		// 도움 해제 및 가능한 도움 취함.
 	{
 		int from = GetCol( bMySide);
-		int nTotal	= 0;
+		int nHelpMark	= 0;
 		int nHelper = 0;
 		int canmove	= 0;
 		csCard cs;
@@ -1724,15 +1724,15 @@ public class csBoard : csMobileHelper
 			if( cs!= null)
 			{
 				
-				if( (nTotal = CanAction(cs, ref dst)) > 0)
+				if( (nHelpMark = CanAction(cs, ref dst)) > 0)
 					canmove++;
 				
-				if(cs.hasHelp() != nTotal || nTotal == 0)
+				if(cs.hasHelp() != nHelpMark || nHelpMark == 0)
 					cs.ShowFocus(0);
 				else
 				{
 					nHelper++;
-					cs.ShowFocus( nTotal, dst);
+					cs.ShowFocus( nHelpMark, dst);
 				}
 			}
 		}

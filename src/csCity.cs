@@ -31,13 +31,13 @@ public class csCity : csMobileHelper {
 	/// 37 + 0.34 * 100 / 60, about 37.567.
 	/// </summary>
 	public static float cvt2Euler(float a60) {
-		float angle, second;
+		float angle, minutes;
 		float a = (a60 > 0)? a60 : -a60;
 
 		angle = (int)a;
-		second = (a - angle) * 100f / 60f;
+		minutes = (a - angle) * 100f / 60f;
 
-		return (a60 > 0)? angle + second : -angle - second;
+		return (a60 > 0)? angle + minutes : -angle - minutes;
 	}
 
 	public static GameObject CreateOnEarth(int nType, Transform earth, float r) {

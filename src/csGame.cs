@@ -533,7 +533,7 @@ public class csGame : csGameHelper
 
 	public static string[]	infoTexts = null;
 	private bool			bAIMode = false;
-	private int				nFindReceived = 0;
+	private int				nFindPending = 0;
 
 	public static float		tmJobBlock = 0f;
 
@@ -2050,7 +2050,7 @@ public class csGame : csGameHelper
 	{
 		net.ReqURL("GAME_Report.asp?N=1&R=" + idGame + "&p1=" + p1 + "&p2=" + p2, OnNetwork_AckURL, false );
 	}
-	// match make sequences: find_match -> EnterRoom(1) -> OnNetwork_Match
+	// match make sequences: StartFindMatch -> EnterRoom(1) -> FindMatch -> OnNetwork_FindMatch
 	public void FindMatch()
 	{
 		nFMTimes++;
@@ -2063,7 +2063,7 @@ public class csGame : csGameHelper
 			break;
 		case 1:
 			bAIMode = false;
-			nFindReceived = 0;
+			nFindPending = 0;
 			fmcon.MaxLC = (short)my.LC;
 			fmcon.MinLC = (short)my.LC;
 			bFindMatchCanceling = false;
@@ -2112,20 +2112,20 @@ public class csGame : csGameHelper
 		}
 		if (bAIMode)
 		{
-			CanEnterAIMode();
+			TryEnterAIMode();
 		}
 		else
 		{
-			nFindReceived ++;
+			nFindPending ++;
 			net.FindMatch(fmcon, OnNetwork_FindMatch);
 		}
 	}
-	private bool CanEnterAIMode()
+	private bool TryEnterAIMode()
 	{
 		if (!bAIMode)
 			return false;
-		// if someone is found, return
-		if (nFindReceived > 0)
+		// while a search request is still unanswered, wait for its answer
+		if (nFindPending > 0)
 		{
 			return false;
 		}
@@ -2166,7 +2166,7 @@ public class csGame : csGameHelper
 	}
 	public void OnNetwork_FindMatch(player p1, player p2)
 	{
-		nFindReceived --;
+		nFindPending --;
 		if (p1 == null)		// matchmaking fail but valid
 		{
 			if (nFMTimes == 0)		// cancelled from DLG_MATCH
@@ -2176,7 +2176,7 @@ public class csGame : csGameHelper
 				return;
 			if (nFMTimes > 0 && !bFindMatchCanceling)
 			{
-				if (!CanEnterAIMode())
+				if (!TryEnterAIMode())
 				{
 					MainJob.Enqueue(JOB.IDLE_1SEC);
 					MainJob.Enqueue(JOB.FIND_MATCH);				// try again

@@ -34,7 +34,7 @@ public class csRuleBase : Object
 	}
 
 
-	public virtual void setAIparam( float k1, float k2, float k3, int depth )
+	public virtual void setAIparam( float k1, float k2, float k3, int nLevel )
 	{
 	}
 	

@@ -306,7 +306,7 @@ public class csRuleSpeed : csRuleBase {
     /// (sounds go through RunOnUIThread).
     /// </summary>
     private void _aithread(object param) {
-        float gg = 0.5f;
+        float fBestValue = 0.5f;
         csRuleSpeed p = (csRuleSpeed)param;
 
         // Keeps the previous root move list so calcTime can answer faster when the chosen move was
@@ -321,7 +321,7 @@ public class csRuleSpeed : csRuleBase {
             if (_moves[0].Count > 1) {
                 // nextMoves gets every root move that reached or tied the running best, so the
                 // random pick is among those, not only the final best.
-                gg = AI(p.nMyCol, 0, true);
+                fBestValue = AI(p.nMyCol, 0, true);
                 if (p.nextMoves.Count > 0) {
                     System.Random r = new System.Random();
                     p.nextMove = (Vector3)p.nextMoves[r.Next(0, p.nextMoves.Count)];
@@ -337,7 +337,7 @@ public class csRuleSpeed : csRuleBase {
             p.nextMove.x = getTopCard((int)p.nextMove.y, true);
         }
 
-        AI_TIMEFACTOR = calcTime(p.nextMove, _moves[0].Count, gg);
+        AI_TIMEFACTOR = calcTime(p.nextMove, _moves[0].Count, fBestValue);
 
         cbResult(p.nextMove);
         thinking = null;
@@ -382,13 +382,13 @@ public class csRuleSpeed : csRuleBase {
             // branch starts from the same position.
             int key = board[(int)m.y], rkey = board[(int)m.z];
             if (key != Hidden) {
-                int rkey2 = cards[key];
+                int nSavedCard = cards[key];
 
                 doMove((int)m.y, (int)m.z);
                 v = AI(2 - fromCol, nDepth + 1, !bFindMax);
 
                 board[(int)m.y] = key; board[(int)m.z] = rkey;
-                cards[key] = rkey2;
+                cards[key] = nSavedCard;
             } else {
                 // A flip is scored statically with a half-card bonus for the flipping side instead
                 // of searching deeper.

@@ -15,16 +15,16 @@ public class csSimpleColorLerp : MonoBehaviour {
         curColor = GetColor();
     }
     void Update() {
-        bool gg = on;
+        bool bTarget = on;
         if (tAutoFlash != 0) {
              tElapse += Time.deltaTime;
              // With tAutoFlash set the target flips between on and off every half period, ignoring
              // on.
-             gg = Mathf.Sin(tElapse * 3.1415f * 2 / tAutoFlash) > 0;
+             bTarget = Mathf.Sin(tElapse * 3.1415f * 2 / tAutoFlash) > 0;
         }
         // Fades to on quickly (rate 8) and back slowly (rate 3); the rate is picked from on, not
         // from the flash state.
-        curColor = Color.Lerp(curColor, gg ? onColor : offColor, Time.deltaTime * (on ? 8 : 3));
+        curColor = Color.Lerp(curColor, bTarget ? onColor : offColor, Time.deltaTime * (on ? 8 : 3));
         if (renderer) renderer.material.SetColor(strProperty, curColor);
         if (light) light.color = curColor;
     }

@@ -12,7 +12,7 @@ public class csSimpleMotion : MonoBehaviour {
     private Vector3 scale;
     private Quaternion rotation;
     private float v = 0;
-    private float tN = 0;
+    private float tNext = 0;
 
     void Start() {
         position = transform.localPosition;
@@ -34,7 +34,7 @@ public class csSimpleMotion : MonoBehaviour {
         this.nRepeat = nRepeat;
         this.motion = motion;
         this.tInterval = tInterval;
-        tN = tInterval;
+        tNext = tInterval;
         v = 3;
 
         Reset();
@@ -44,41 +44,41 @@ public class csSimpleMotion : MonoBehaviour {
 
     void FixedUpdate() {
         if (bOn) {
-            tN -= Time.deltaTime;
-            if (tN < 0)
+            tNext -= Time.deltaTime;
+            if (tNext < 0)
                 if (nRepeat != 0) {
                     if (nRepeat>0) nRepeat--;
-                    tN = tInterval;
+                    tNext = tInterval;
                     v = 3;
                 } else  bOn = false;
 
             switch (motion) {
                 case Motion.Jump:
-                    Vector3 gg = transform.localPosition;
-                    gg.y += v * Time.deltaTime;
+                    Vector3 curPos = transform.localPosition;
+                    curPos.y += v * Time.deltaTime;
                     v -= 9.8f * Time.deltaTime;
-                    if (gg.y <= position.y) {
+                    if (curPos.y <= position.y) {
                         // Mirrors the overshoot back above the rest height and bounces at half
                         // speed; a small upward speed is zeroed to settle.
-                        gg.y = position.y - gg.y + position.y;
+                        curPos.y = position.y - curPos.y + position.y;
                         v = v * -0.5f;
                         if (v >= 0 && v <= 1) v = 0;
                     }
-                    transform.localPosition = gg;
+                    transform.localPosition = curPos;
                     break;
                 case Motion.Pump:
-                    Vector3 gg1 = transform.localScale;
-                    gg1.y += v * Time.deltaTime;
+                    Vector3 curScale = transform.localScale;
+                    curScale.y += v * Time.deltaTime;
                     v -= 9.8f * Time.deltaTime;
-                    if (gg1.y <= scale.y) {
-                        gg1.y = scale.y - gg1.y + scale.y;
+                    if (curScale.y <= scale.y) {
+                        curScale.y = scale.y - curScale.y + scale.y;
                         v = v * -0.5f;
                         if (v >= 0 && v <= 1) v = 0;
                     }
                     // Pump scales uniformly by copying y to x and z.
-                    gg1.x = gg1.y;
-                    gg1.z = gg1.y;
-                    transform.localScale = gg1;
+                    curScale.x = curScale.y;
+                    curScale.z = curScale.y;
+                    transform.localScale = curScale;
                     break;
                 case Motion.SwingZ:
                     v += 0.13f;
@@ -87,7 +87,7 @@ public class csSimpleMotion : MonoBehaviour {
             }
         } else {
             // When stopped, the transform eases back to the pose saved in Start.
-            tN = 0;
+            tNext = 0;
             if (motion == Motion.Jump) {
                 transform.localPosition = Vector3.Lerp(transform.localPosition, position, 5.0f * Time.deltaTime);
             }

@@ -8,8 +8,8 @@ public class csSimpleText : csMobileHelper {
     /// </summary>
     public static csSimpleText Create( Vector3 position, string strMsg ) {
         GameObject g = (GameObject)Instantiate(Resources.Load("UI/pfSimpleText"), position, Quaternion.identity);
-        csSimpleText ll = g.GetComponent<csSimpleText>();
-        ll.txt.UpdateText(strMsg, 0,0);
-        return ll;
+        csSimpleText st = g.GetComponent<csSimpleText>();
+        st.txt.UpdateText(strMsg, 0,0);
+        return st;
     }
 }

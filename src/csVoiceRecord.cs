@@ -201,7 +201,7 @@ public class csVoiceRecord : csMobileHelper
 		}
 		
 		int	minFreq, maxFreq, CapFreq;
-		int	minDifFreq = int.MaxValue;
+		int	nBestFreq = int.MaxValue;
 		
 		foreach( string s in Microphone.devices )
 		{
@@ -218,9 +218,9 @@ public class csVoiceRecord : csMobileHelper
 			if( minFreq > recFreq )	CapFreq = minFreq;
 			if( maxFreq < recFreq )	CapFreq = maxFreq;
 			
-			if( Mathf.Abs(recFreq - minDifFreq) > Mathf.Abs(recFreq - CapFreq) )
+			if( Mathf.Abs(recFreq - nBestFreq) > Mathf.Abs(recFreq - CapFreq) )
 			{
-				minDifFreq = CapFreq;
+				nBestFreq = CapFreq;
 				
 				SampleFreq = CapFreq;
 				m_micSelected = s;
