@@ -11,8 +11,7 @@ public class SimpleRotate : MonoBehaviour
         // Scaling by deltaTime makes speed degrees per second, e.g. 20 on x turns about 0.33
         // degrees in a 60 fps frame.
         transform.localEulerAngles = transform.localEulerAngles + speed * Time.deltaTime;
-        Vector3 scale = transform.localScale;
-        transform.localScale = scale;
+        transform.localScale = transform.localScale;
     }
 
     public virtual void Main()

@@ -441,8 +441,7 @@ public class csBoard : csMobileHelper
 	public override void Update () 
 	{
 		// 장점 할일이 있으면 주사율 높임.
-		int activeMotions = arrayMotion.Count;
-		if( activeMotions > 0)
+		if( arrayMotion.Count > 0)
 			csGame.SetFullFrameRate(3);
 			
 		// 입력처리를 하는 프레임 주사율을 설정해둠.
@@ -574,7 +573,7 @@ public class csBoard : csMobileHelper
 	{
 		if( BoardJob.Count > 0)
 		{
-			switch((JOB) ((int)(BoardJob.Dequeue())))
+			switch((JOB) BoardJob.Dequeue())
 			{
 				case JOB.SHUFFLE:
 					Shuffle();
@@ -784,7 +783,7 @@ public class csBoard : csMobileHelper
 	{
 		if( cards[position].Count > 0)
 		{
-			csCard pick = (csCard) cards[position].Last();
+			csCard pick = cards[position].Last();
 			cards[position].Remove( pick);
 			pick.ShowFocus( 0);
 			pick.position = 9;	// 일단 운반 위치
@@ -856,7 +855,7 @@ public class csBoard : csMobileHelper
 	{
 		if( cards[position].Count > 0)
 		{
-			return (csCard) cards[position].Last();
+			return cards[position].Last();
 		}
 		
 		return null;		
@@ -1036,7 +1035,7 @@ public class csBoard : csMobileHelper
 			}
 		}
 		
-		var all = this.gameObject.GetComponentsInChildren<csCard>() as csCard[];
+		var all = this.gameObject.GetComponentsInChildren<csCard>();
 		foreach(csCard o in all.ToArray())
 		{
 			if( o.position != 9 || o.nType < 0 || o.nType > 52)
@@ -1466,8 +1465,7 @@ public class csBoard : csMobileHelper
 		StackMove( from, to, cs);
 		cs.returnPosition = to;		// 되돌리기 없다. AI가 호텔카드까지 보고 선택했다는 가정.
 		cs.position = to;
-		Motion m = new Motion( cs, to, 0, true, 2f);
-		arrayMotion.Add( m);
+		arrayMotion.Add( new Motion( cs, to, 0, true, 2f));
 		
 	}
 	
@@ -2282,7 +2280,7 @@ public class csBoard : csMobileHelper
 				csGame.theGame.UpdateGameResult( 0);
 			else
 			{
-				if( bMyWin && (int) type == (int) QUIT_TYPE.NO_DIALOG)
+				if( bMyWin && type == QUIT_TYPE.NO_DIALOG)
 				{
 					if( GetRoundScore( true) == 2 && GetRoundScore( false) == 0)
 						csAchievement.Open( csAchievement.Type.Seoul);	// 빈 손 승리 

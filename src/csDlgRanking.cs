@@ -73,14 +73,12 @@ public class csDlgRanking : csDialog {
         // Entries are built in Update, on the main thread, after OnAddRank only marks the data as
         // new.
         if (rankUpdated && rankASP != null) {
-            int	nIndex;
-
             rankUpdated = false;
             tNextRefresh = Time.realtimeSinceStartup + 300f;	// 5 minutes
 
             // Reads entries until the file has none left; index 0 is the player's own line and the
             // rest are rows.
-            while (AddRank(nIndex = nCount++))
+            while (AddRank(nCount++))
                 ;
             my.UpdateRank(nMyRank, nMyLSR, csGame.my);
             csGame.theGame.ShowWait(false, true);

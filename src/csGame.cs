@@ -266,7 +266,7 @@ public class csGame : csGameHelper
 		if (www.error == null)
 		{
 			var json = JSON.Parse (www.text);
-			if (!(bool)(json ["image"] ["isDefault"].AsBool))
+			if (!json ["image"] ["isDefault"].AsBool)
 			{
 	         	my.imgURL = ((string)(json ["image"] ["url"])).Replace("?sz=50", "?sz=256");
 			}
@@ -761,8 +761,7 @@ public class csGame : csGameHelper
 		}
 		if (MainJob.Count > 0)
 		{
-			int jt = (int)MainJob.Dequeue();
-			JOB todo = (JOB)jt;
+			JOB todo = (JOB)MainJob.Dequeue();
 			switch(todo)
 			{
 			case JOB.STANDBY:
@@ -2076,12 +2075,12 @@ public class csGame : csGameHelper
 			}
 			break;
 		case 30:
-			fmcon.MaxLC = (short)100;
-			fmcon.MinLC = (short)0;
+			fmcon.MaxLC = 100;
+			fmcon.MinLC = 0;
 			break;
 		case 60:
-			fmcon.MaxRP = (short)3000;
-			fmcon.MinRP = (short)0;
+			fmcon.MaxRP = 3000;
+			fmcon.MinRP = 0;
 			break;
 		}
 		if (csRealTimeManager.Instance != null && csRealTimeManager.Instance.ridMatchOpponent != 0)

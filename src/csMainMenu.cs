@@ -51,7 +51,7 @@ public class csMainMenu : csMobileHelper
 
     public static void setInfoText(string strText)
     {
-        if ((UnityEngine.Object)theMain)
+        if (theMain)
         {
             theMain.csInfo.UpdateText(strText == null ? "Copyright(c) 2016-2017 ElroRo,Inc." : strText);
         }
@@ -135,7 +135,7 @@ public class csMainMenu : csMobileHelper
         }
 
         //round information
-        mtRound.UpdateText(csText.get((csText.Type)(csText.Type.ENDING_ROUND1 + csGame.my.LC)));
+        mtRound.UpdateText(csText.get(csText.Type.ENDING_ROUND1 + csGame.my.LC));
 
         // Exactly three champion slots; Champions must hold at least three entries.
         for (int i = 0; i < 3; i++)
@@ -314,7 +314,7 @@ public class csMainMenu : csMobileHelper
                 string strParam = "8" + sep + "0" + sep + csGame.my.RID.ToString() + sep
 								+ csGame.myOrgName + sep + csLocale.getLanguage();
 
-        		csGameHelper.OpenBrowser(URL_FORUM + csTextFile.StringToBase64URLSafe(strParam), new Rect(0, 0, (float)Screen.width * 0.9f, (float)Screen.height * 0.9f));  
+        		csGameHelper.OpenBrowser(URL_FORUM + csTextFile.StringToBase64URLSafe(strParam), new Rect(0, 0, Screen.width * 0.9f, Screen.height * 0.9f));  
 			}
 				break;
 

@@ -89,7 +89,7 @@ public class csOption : csMobileHelper
 		setText( txtVoice, csText.get( bVoice ? csText.Type.OPT_ON : csText.Type.OPT_OFF ) );
 		// Relies on the OPT_TYPEMATCHING_ text entries sitting in the same order as the
 		// TypeMatching values, beginning at MOVE_DEST's entry.
-		setText( txtTypeMatching, csText.get( (csText.Type)((int)csText.Type.OPT_TYPEMATCHING_MOVE+nTypeMatching) ) );
+		setText( txtTypeMatching, csText.get( csText.Type.OPT_TYPEMATCHING_MOVE+nTypeMatching ) );
 		setText( txtMove, csText.get( bDoubleClick ? csText.Type.OPT_MOVE_DBLCLICK : csText.Type.OPT_MOVE_DRAG ) );
 		setText( txtCheck,csText.get( bCheckAlarm ? csText.Type.OPT_ON : csText.Type.OPT_OFF ) );
 		setText( txtHeat, csText.get( bHeatReduce ? csText.Type.OPT_ON : csText.Type.OPT_OFF ) );

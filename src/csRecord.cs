@@ -65,9 +65,7 @@ public class csRecord : csSimpleButton
 		// time.
 		System.DateTime day = new System.DateTime( 1970, 1, 1 );
 		System.DateTime local = day.AddSeconds( UTCSecond ).ToLocalTime( );
-		string t;
-		t = string.Format( "{0:D}-{1:D}-{2:D} {3:00}:{4:00}", local.Year, local.Month, local.Day, local.Hour, local.Minute );
-		setText( tDate, t );
+		setText( tDate, string.Format( "{0:D}-{1:D}-{2:D} {3:00}:{4:00}", local.Year, local.Month, local.Day, local.Hour, local.Minute ) );
 		// RL_SIDE is a '/'-separated list indexed by nSide; an out-of-range side throws.
 		setText( tSide, csText.get( csText.Type.RL_SIDE ).Split( '/' )[ nSide ] );
 		string[] s = csText.get( csText.Type.RL_RESULT ).Split( '/' );

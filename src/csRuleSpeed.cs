@@ -249,8 +249,7 @@ public class csRuleSpeed : csRuleBase {
         if (isValidMove(from, to)) {
             // A move is stored as (card, from, to); x can be Hidden, which _aithread resolves
             // after the search.
-            Vector3 v = new Vector3((float)get(from), (float)from, (float)to);
-            moves.Add(v);
+            moves.Add(new Vector3(get(from), from, to));
             return true;
         }
         return false;

@@ -42,7 +42,7 @@ public class csVoice : csMobileHelper
 			
 			for( int i=0; i<data.Length; ++i, ++Pos )
 			{
-				float f = (float) ((float) pcmdata[Pos] / 127.0f);
+				float f = pcmdata[Pos] / 127.0f;
 				
 				g = (g+f) / 2;
 				data[i] = g;
@@ -61,7 +61,7 @@ public class csVoice : csMobileHelper
 			{
 				// Divides by the same scaleFactor the sender multiplied by, so full scale maps
 				// back to about 1.0.
-				float	fx = (float) BitConverter.ToInt16(pcmdata, Pos) / (float) csVoiceRecord.scaleFactor;
+				float	fx = (float) BitConverter.ToInt16(pcmdata, Pos) / csVoiceRecord.scaleFactor;
 				fx	*= 2.4273f;
 				if( fx < -1.0f	)	fx = -1.0f;
 				if( fx > 1.0f	)	fx = 1.0f;

@@ -74,7 +74,7 @@ public class csVoiceRecord : csMobileHelper
 			posPCM += sizeof(short);
 			BitConverter.GetBytes( (Int16) 2 ).CopyTo( androidPCM, posPCM );
 			posPCM += sizeof(short);
-			BitConverter.GetBytes( (Int32) SampleFreq ).CopyTo( androidPCM, posPCM );
+			BitConverter.GetBytes( SampleFreq ).CopyTo( androidPCM, posPCM );
 			posPCM += sizeof(int);
 		}
 		

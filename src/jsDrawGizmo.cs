@@ -12,8 +12,7 @@ public class jsDrawGizmo : MonoBehaviour
         // gets a sphere; inactive children are skipped.
         Component[] transforms = gameObject.GetComponentsInChildren(typeof(Transform));
         int index = 0;
-        Component[] items = transforms;
-        for (int count = items.Length; index < count; index++) Gizmos.DrawSphere(((Transform)items[index]).position, radius);
+        for (int count = transforms.Length; index < count; index++) Gizmos.DrawSphere(((Transform)transforms[index]).position, radius);
     }
 
     public virtual void Main()
