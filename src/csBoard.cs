@@ -381,7 +381,7 @@ public class csBoard : csMobileHelper
 
 	private int GetCol( bool bMy)
 	{
-		return bMy ^ bUpsideDown ? 2 : 0;
+		return bMy ^ bUpsideDown ? csRuleSpeed.CHO : csRuleSpeed.HAN;
 	}
 		
 	private int GetMyDeck( bool bMy)
@@ -1674,7 +1674,7 @@ public class csBoard : csMobileHelper
 			cs = GetNextCard( bMySide);
 			if( cs != null)
 			{
-				cs.ShowFocus( 2);
+				cs.ShowFocus( (int)CARD_HELP.FIND_FLIP);
 				return true;
 			}
 		}
@@ -1751,7 +1751,7 @@ public class csBoard : csMobileHelper
 		dstloc		= cs.transform.position;
 		
 		if( !cs.IsFaceUp())
-			return 2;
+			return (int)CARD_HELP.FIND_FLIP;
 
 		if( IsValidActionMove( cs.position, 5))
 		{

@@ -309,7 +309,7 @@ public class csGame : csGameHelper
 		}
 		resetUserData();
 		LevelHistory.Clear();
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)STEP.MAINMENU);
 	}
 	public void Reconnect()
 	{
@@ -571,17 +571,17 @@ public class csGame : csGameHelper
 	}
 	void OnLevelWasLoaded(int level)
 	{
-	 	ShowPlusButton(level == 3, (int)(Screen.width*0.05f), (int)(Screen.height*0.04f));
-		if (level != 1)
+	 	ShowPlusButton(level == (int)STEP.OPTION, (int)(Screen.width*0.05f), (int)(Screen.height*0.04f));
+		if (level != (int)STEP.MAINMENU)
 			ShowNativeAds(false, 0, 0);
 		switch(level)
 		{
-		case 1:
+		case (int)STEP.MAINMENU:
 			if (theGame)
 				theGame.ShowWait(false, true);
 			bBlockReturnOnDisconnect = false;
 			break;
-		case 2:
+		case (int)STEP.GAME:
 			tAccelated = 30;
 			break;
 		default:
@@ -593,11 +593,11 @@ public class csGame : csGameHelper
 	public static void ReturnLevel()
 	{
 		theGame.ShowWait(true, true);
-		Application.LoadLevel(LevelHistory.Count > 0 ? (int)LevelHistory.Pop() : 1);
+		Application.LoadLevel(LevelHistory.Count > 0 ? (int)LevelHistory.Pop() : (int)STEP.MAINMENU);
 	}
 	public static void ReturnLevelWithADs()
 	{
-		Application.LoadLevel(LevelHistory.Count > 0 ? (int)LevelHistory.Pop() : 1);
+		Application.LoadLevel(LevelHistory.Count > 0 ? (int)LevelHistory.Pop() : (int)STEP.MAINMENU);
 		theGame.ShowFullScreen();
 	}
 	//screen accelation control. this helps reducing heating.
@@ -664,7 +664,7 @@ public class csGame : csGameHelper
 
        	switch(Application.loadedLevel)
        	{
-       	case 1:
+       	case (int)STEP.MAINMENU:
        		OnMainMenu();
        		break;
        	default:
@@ -685,7 +685,7 @@ public class csGame : csGameHelper
 			{
 				MainJob.Clear();
 				LevelHistory.Clear();
-				Application.LoadLevel(1);
+				Application.LoadLevel((int)STEP.MAINMENU);
 				return;
 			}
 			if (MainJob.Count <= 0)
@@ -942,7 +942,7 @@ public class csGame : csGameHelper
 				break;
 			case JOB.START_GAME:
 				saveUserData();
-				CallLevel(2, false);
+				CallLevel((int)STEP.GAME, false);
 				bDirty = false;
 				break;
 			case JOB.RECOVER_FAIL:
@@ -1165,7 +1165,7 @@ public class csGame : csGameHelper
 				args = new string[2]{csText.get(csText.Type.GP_MATCH_STARTING) + "\n{1:00}:{0:00}", csText.get(csText.Type.CANCEL)};
 			}
 			else
-				args = new string[2]{string.Format(csText.get(csText.Type.DLG_MATCH), csText.get((csText.Type)92 + my.LC)) + "\n{1:00}:{0:00}", csText.get(csText.Type.CANCEL)};
+				args = new string[2]{string.Format(csText.get(csText.Type.DLG_MATCH), csText.get(csText.Type.ENDING_ROUND1 + my.LC)) + "\n{1:00}:{0:00}", csText.get(csText.Type.CANCEL)};
 			break;
 		case DLG_TYPE.DLG_MATCHFAIL:
 			args = new string[2]{csText.get(csText.Type.DLG_MATCHFAIL),csText.get(csText.Type.OK)};
@@ -1203,7 +1203,7 @@ public class csGame : csGameHelper
 			break;
 		case DLG_TYPE.DLG_WAIT4RESPONSE:
 			nTimer = -1;
-			args = new string[2]{csText.get((csText.Type)(csRealTimeManager.Instance.bInvitation ? 140 : 135)) + "\n{1:00}:{0:00}", csText.get(csText.Type.CANCEL)};
+			args = new string[2]{csText.get(csRealTimeManager.Instance.bInvitation ? csText.Type.GP_MATCH_STARTING : csText.Type.GP_MATCH_WAIT) + "\n{1:00}:{0:00}", csText.get(csText.Type.CANCEL)};
 			break;
 		case DLG_TYPE.DLG_LIMITED_FUNCTION:
 			args = new string[3]{csText.get(csText.Type.GUEST_DONTDOTHAT), csText.get(csText.Type.GP_SIGNOUT), csText.get(csText.Type.CANCEL)};
@@ -1827,7 +1827,7 @@ public class csGame : csGameHelper
 			if (src.getIntArg(3) == 1)
 			{
 				my.Victory ++;
-				InsertNextLevel(5);
+				InsertNextLevel((int)STEP.CEREMONY);
 				csAchievement.Open(csAchievement.Type.Roma );
 			}
 			if (src.readScene(2))
@@ -2092,16 +2092,16 @@ public class csGame : csGameHelper
 		{
 			switch(csOption.nTypeMatching)
 			{
-			case 0:
+			case (int)TypeMatching.MOVE_DEST:
 				bAIMode = true;	// AI mode only
 				break;
-			case 1:			// related to Elo Rating
+			case (int)TypeMatching.MATCH_ELO:			// related to Elo Rating
 				if (nFMTimes > Mathf.Clamp((my.RP - 1000) / 25, 5, 15) && UnityEngine.Random.Range(0, 100) > 50)	// about 60~80s
 				{
 					bAIMode =  true;
 				}
 				break;
-			case 2:
+			case (int)TypeMatching.MATCH_SIM:
 				break;
 			}
 		}
@@ -2249,7 +2249,7 @@ public class csGame : csGameHelper
 		csBoard.pCho = pl;
 		csBoard.pHan = po;
     	SilientDisconnection();
-		CallLevel(2);
+		CallLevel((int)STEP.GAME);
 	}
 	public void OnGUI()
 	{

@@ -120,8 +120,8 @@ public class csMainMenu : csMobileHelper
 
     public void showSignIn(bool bShow)
     {
-        // The rating mark only shows with the sign-in buttons and only for locale 0.
-        goRatingMark.SetActive(csLocale.getLocale() == 0 && bShow);
+        // The rating mark only shows with the sign-in buttons and only in Korean.
+        goRatingMark.SetActive(csLocale.getLocale() == csLocale.Language.KO && bShow);
         goSignIn.SetActive(bShow);
         goGuestLogIn.SetActive(bShow);
     }
@@ -277,7 +277,7 @@ public class csMainMenu : csMobileHelper
                 break;
 
 			case ButtonIDs.Option:
-				csGame.CallLevel (3);
+				csGame.CallLevel((int)csGame.STEP.OPTION);
 				break;
 
             case ButtonIDs.Ranking:

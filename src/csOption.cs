@@ -235,7 +235,7 @@ public class csOption : csMobileHelper
 		case ButtonID.LOC_GER:
 		case ButtonID.LOC_CHN:
 			// Example: LOC_JPN (1002) gives KOREA + 2, the third language code.
-			csLocale.setLocale( (int)csLocale.LanguageCode.KOREA + idButton - 1000 );
+			csLocale.setLocale( (int)csLocale.LanguageCode.KOREA + idButton - (int)ButtonID.LOC_KOREA );
 			OnLocaleChanged();
 			break;
 		case ButtonID.SIGN_OUT:

@@ -332,7 +332,7 @@ public class csRuleSpeed : csRuleBase {
             p.nextMove = Vector3.zero;
         }
         // A flip's card is revealed here with bOpen so the caller receives the real card index.
-        if (p.nextMove.x == -2) {
+        if (p.nextMove.x == Hidden) {
             p.nextMove.x = getTopCard((int)p.nextMove.y, true);
         }
 
