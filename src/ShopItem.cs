@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An item sold in the shop, with its token, price, count, and whether it is used up.
+/// An item sold in the shop, with its token, price, count, and whether it is consumable.
 /// </summary>
 public class ShopItem {
     public int id;

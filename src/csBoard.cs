@@ -364,7 +364,7 @@ public class csBoard : csMobileHelper
 
 	public bool IsMyHand( int position, bool bMy)
 	{
-		return position/rule	.MAXROW == GetCol(bMy);		
+		return position/rule.MAXROW == GetCol(bMy);		
 	}
 	
 	public bool AmIDealer()
@@ -2733,7 +2733,7 @@ public class csBoard : csMobileHelper
 	{
 		CreateDialog( DLG_TYPE.DLG_SIMPLEWAIT);
 		csGame.theGame.RequestMatchRecord( pCho.RID, pHan.RID, delegate( csTextFile src ) {
-            csGame.theGame.RunOnUIThread( delegate// Victory
+            csGame.theGame.RunOnUIThread( delegate
             {
 				RestartGame( src.getIntArg(2));
 			});

@@ -29,8 +29,8 @@ public class csCard : csSimpleButton {
     }
 
     /// <summary>
-    /// Level 0, or any level while dragging, hides both markers; other levels index clrLevel, so
-    /// they must stay within 1..3.
+    /// Level 0, or any level while dragging, hides both markers; FIND_FLIP shows the flip marker and
+    /// other levels index clrLevel, so they must stay within 1..3.
     /// </summary>
     public void ShowFocus(int nLevel, Vector3 dst) {
 		if (nLevel > 0 && !isDragging) {

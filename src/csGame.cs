@@ -155,7 +155,8 @@ public class csGame : csGameHelper
 	private bool				bItemInfoLoaded = false;
 	private bool				bPremiumVersionQueried = false;
 
-	public delegate void OnParseASP( csTextFile src );private static bool		bBonusViewTriggered = false;
+	public delegate void OnParseASP( csTextFile src );
+	private static bool		bBonusViewTriggered = false;
 	public static OnParseASP	parseRank = null;
 	public static OnParseASP	parseRecordCB = null;
 	public static LOGIN_TYPE	typeLogIn = LOGIN_TYPE.NONE;

@@ -180,7 +180,7 @@ public class csMainMenu : csMobileHelper
         int iSeason = (DateTime.Now.Month - 1) / 3 + 1;
         SeasonInfo.UpdateText(string.Format(csText.get(csText.Type.LADDER_SEASONINFO), iYear, iSeason));
 
-        string day = string.Empty; ;
+        string day = string.Empty;
         // Season 3 spans July 1 to September 30 (first month is 3*3-2 = 7).
         DateTime dtFrom = new DateTime(iYear, iSeason * 3 - 2, 1);
         DateTime dtTill = new DateTime(iYear, iSeason * 3, DateTime.DaysInMonth(iYear, iSeason * 3));

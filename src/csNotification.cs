@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Returns a Boolean result code handler for a csTextFile source.
+/// Handler of a result code (the id of the button pressed), with the csTextFile page it came from, if any.
 /// </summary>
 public delegate	Boolean		OnEventResult(int nResult, csTextFile src);
 public delegate	void		OnTextMessage(int RID, byte[] raw);

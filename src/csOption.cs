@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Settings screen. The option values are static, so they outlive this screen and are read by the
-/// rest of the game; they are loaded in Awake and written to PlayerPrefs only when leaving by the
-/// main-menu button.
+/// rest of the game; they are loaded in Awake and written to PlayerPrefs when leaving by the
+/// main-menu button (and by csGame when video ads are turned on).
 /// </summary>
 public class csOption : csMobileHelper
 {
@@ -20,7 +20,7 @@ public class csOption : csMobileHelper
 		// changed.
 		strOldName = csGame.my.Name;
 		
-		// nVersion
+		// the version label
 		csMobileHelper.setText( txtInfo, "V " + csGameHelper.VERSION_NAME + ",Build " + csGameHelper.VERSION_CODE );
 
 		txtRating.gameObject.SetActive(csLocale.getLocale() == (int)csLocale.LanguageCode.KOREA);

@@ -154,7 +154,7 @@ public class csVoiceRecord : csMobileHelper
 			float	xx = Mathf.Abs(fx);
 			
 			gain = gain * times + xx * (1 - times);
-			// Same low-level gate as on the receiving side, with a slower average (times 0.9999)
+			// Same low-level gate as on the receiving side, with a faster average (times 0.9999)
 			// and a stronger cut.
 			fx = gain < MIN_GAIN ? fx * 0.1697f : fx;
 			byte[]	bytes = BitConverter.GetBytes( (Int16)(fx * scaleFactor) );

@@ -9,7 +9,7 @@ using Xunit;
 using M = csBoard.MSG_TYPE;
 using Tx = csText.Type;
 
-// The match jobs from the game's start against the server stand-in on 17470. The other player
+// Matches from the game's start against the server stand-in on 17470. The other player
 // is a link that the test drives as the other device would, with csBoard's messages; signed in after
 // the game, its larger RID makes it the dealer.
 public class MatchTests : IDisposable

@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The main menu's online jobs from the start by typed commands, against the server stand-in on
+// The main menu's online screens from the start by typed commands, against the server stand-in on
 // 17470 (ServerFixture); then the game's reading of answers written here.
 public class MenuOnlineTests : IDisposable
 {

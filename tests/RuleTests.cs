@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Rules the jobs rest on: texts, answers from the server, card moves, voice packets.
+// Rules the game rests on: texts, answers from the server, card moves, voice packets.
 public class RuleTests
 {
 	[Fact]

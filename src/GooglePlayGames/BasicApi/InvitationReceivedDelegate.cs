@@ -2,6 +2,6 @@ using GooglePlayGames.BasicApi.Multiplayer;
 
 namespace GooglePlayGames.BasicApi
 {
-    /// <summary>Should an invitation be accepted automatically by the client.</summary>
+    /// <summary>Called when an invitation arrives; shouldAutoAccept tells whether to accept it at once.</summary>
     public delegate void InvitationReceivedDelegate(Invitation invitation, bool shouldAutoAccept);
 }
