@@ -1270,7 +1270,7 @@ public class csBoard : csMobileHelper
 			bool bFaceUp= false;
 			for( int slot = 0 ; slot < 15 ; slot ++)
 			{
-				int nIDtmp = -1;
+				int nNextType = -1;
 				int curCardType = -1;
 				for( int i=0; i < 52; i++)
 				{
@@ -1288,18 +1288,18 @@ public class csBoard : csMobileHelper
 					_cards[curCardType].Flip(bFaceUp);
 					cards[slot].Add(_cards[curCardType]);
 					
-					nIDtmp = -1;
-					for( int i=0; i < 52 && nIDtmp == -1 ; i++)
+					nNextType = -1;
+					for( int i=0; i < 52 && nNextType == -1 ; i++)
 					{
 						if( (c[i] & 0x80) == 0 && (c[i] & 0x3F) == curCardType)	// 자리 찾음.
 						{
-							nIDtmp = i;
+							nNextType = i;
 							bFaceUp = (c[i] & 0x40) != 0;
 							break;
 						}
 					}
 					
-					curCardType = nIDtmp;
+					curCardType = nNextType;
 				}
 			}
 			Try2FixCardPosition();

@@ -63,8 +63,8 @@ public class csRecord : csSimpleButton
 
 		// UTCSecond counts seconds from the Unix epoch, and the result is shown in device local
 		// time.
-		System.DateTime day = new System.DateTime( 1970, 1, 1 );
-		System.DateTime local = day.AddSeconds( UTCSecond ).ToLocalTime( );
+		System.DateTime epoch = new System.DateTime( 1970, 1, 1 );
+		System.DateTime local = epoch.AddSeconds( UTCSecond ).ToLocalTime( );
 		setText( tDate, string.Format( "{0:D}-{1:D}-{2:D} {3:00}:{4:00}", local.Year, local.Month, local.Day, local.Hour, local.Minute ) );
 		// RL_SIDE is a '/'-separated list indexed by nSide; an out-of-range side throws.
 		setText( tSide, csText.get( csText.Type.RL_SIDE ).Split( '/' )[ nSide ] );
