@@ -72,8 +72,8 @@ public class csSimpleButton : csMobileHelper {
         if (myCam == null) FindProperCamera();
         Ray r = myCam.ScreenPointToRay(posScreen);
         RaycastHit rh;
-        // With strictTouch, a layer-masked hit is tried first; if it misses, any hit counts, so the hit distance is
-        // saved for dragging.
+        // With strictTouch, a layer-masked hit is tried first; if it misses, any hit counts, so the hit
+        // distance is saved for dragging.
         if ((strictTouch && Physics.Raycast(r, out rh, Mathf.Infinity, 1 << gameObject.layer)) || Physics.Raycast(r, out rh, Mathf.Infinity)) {
             _normalDistance = rh.distance;
             return rh.collider == collider;
